@@ -1,0 +1,11 @@
+using MiveLio.ViewModel;
+
+namespace MiveLio
+{
+    public class UsageTracker
+    {
+        public UsageTracker()
+        {
+        }
+    }
+}
