@@ -104,13 +104,13 @@ namespace MiveLio.Api
             HttpStatusCode _statusCode = _httpResponse.StatusCode;
             cancellationToken.ThrowIfCancellationRequested();
             string _responseContent = await _httpResponse.Content.ReadAsStringAsync().ConfigureAwait(false);
-            // Any status other than 200, including other 2xx codes, is treated as a failure, and
-            // the error body is read but not attached to the exception.
+            // Any status other than 200, including other 2xx codes, is treated as a failure; the
+            // error body travels in the exception's Response.Content, not in Body.
             if ((int)_statusCode != 200)
             {
-                var ex = new Microsoft.Rest.HttpOperationException<object>();
-                ex.Request = _httpRequest;
-                ex.Response = _httpResponse;
+                var ex = new Microsoft.Rest.HttpOperationException();
+                ex.Request = new HttpRequestMessageWrapper(_httpRequest, null);
+                ex.Response = new HttpResponseMessageWrapper(_httpResponse, _responseContent);
                 ex.Body = null;
                 if (_shouldTrace)
                 {
@@ -256,9 +256,9 @@ namespace MiveLio.Api
             string _responseContent = await _httpResponse.Content.ReadAsStringAsync().ConfigureAwait(false);
             if ((int)_statusCode != 200)
             {
-                var ex = new Microsoft.Rest.HttpOperationException<object>();
-                ex.Request = _httpRequest;
-                ex.Response = _httpResponse;
+                var ex = new Microsoft.Rest.HttpOperationException();
+                ex.Request = new HttpRequestMessageWrapper(_httpRequest, _requestContent);
+                ex.Response = new HttpResponseMessageWrapper(_httpResponse, _responseContent);
                 ex.Body = null;
                 if (_shouldTrace)
                 {

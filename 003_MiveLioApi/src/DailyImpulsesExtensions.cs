@@ -2,6 +2,7 @@ namespace MiveLio.Api
 {
     using Microsoft.Rest;
     using Models;
+    using System.Threading.Tasks;
 
     /// <summary>
     /// Extension methods for DailyImpulses.

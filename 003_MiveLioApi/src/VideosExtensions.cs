@@ -1,6 +1,7 @@
 namespace MiveLio.Api
 {
     using Models;
+    using System.Threading.Tasks;
 
     /// <summary>
     /// Extension methods for Videos.

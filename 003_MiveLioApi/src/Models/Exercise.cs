@@ -58,9 +58,9 @@ namespace MiveLio.Api.Models
         /// </summary>
         public Exercise()
         {
-            // Steps starts as an empty LazyList so deserialization can append to it without a null
+            // Steps starts as an empty list so deserialization can append to it without a null
             // check.
-            this.Steps = new Microsoft.Rest.LazyList<ExerciseStep>();
+            this.Steps = new System.Collections.Generic.List<ExerciseStep>();
         }
 
         /// <summary>

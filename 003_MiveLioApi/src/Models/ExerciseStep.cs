@@ -84,7 +84,7 @@ namespace MiveLio.Api.Models
         public ExerciseStep()
         {
             // ImageFiles starts empty so deserialization can append without a null check.
-            this.ImageFiles = new Microsoft.Rest.LazyList<string>();
+            this.ImageFiles = new System.Collections.Generic.List<string>();
         }
 
         /// <summary>

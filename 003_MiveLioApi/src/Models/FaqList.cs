@@ -42,7 +42,7 @@ namespace MiveLio.Api.Models
         public FaqList()
         {
             // Items starts empty so deserialization can append to it.
-            this.Items = new Microsoft.Rest.LazyList<FaqItem>();
+            this.Items = new System.Collections.Generic.List<FaqItem>();
         }
 
         /// <summary>
