@@ -4,8 +4,6 @@ using MiveLio.Utils;
 using Newtonsoft.Json;
 using System;
 using Xamarin.Forms;
-using MiveLio.Common.Enumerations;
-using MiveLio.ServiceClient.Utils;
 using System.IO;
 
 namespace MiveLio

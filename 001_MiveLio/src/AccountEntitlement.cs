@@ -9,7 +9,6 @@ using MiveLio.Api.Models;
 using MiveLio.Utils;
 using Microsoft.Rest;
 
-using XLabs.IoC;
 
 namespace MiveLio
 {

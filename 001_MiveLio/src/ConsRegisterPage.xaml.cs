@@ -11,7 +11,6 @@ using System.Collections.ObjectModel;
 
 namespace MiveLio
 {
-	[XamlFilePath("ConsRegister.xaml")]
 	public partial class ConsRegister : ContentPage
 	{
 		/// <summary>

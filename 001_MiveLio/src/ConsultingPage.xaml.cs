@@ -14,7 +14,6 @@ using System.Collections.ObjectModel;
 
 namespace MiveLio
 {
-	[XamlFilePath("ConsultingPage.xaml")]
 	public partial class ConsultingPage : ContentPage
 	{
 		/// <summary>

@@ -192,7 +192,7 @@ namespace MiveLio
         private void WriteList()
         {
             var serializer = new ObjectSerializer(App.Instance.Plattform.FileAccess);
-            serializer.Serialize(_currentServerDailyImpulses.Values.ToList(), fileName: "DailyImpulseList.json");
+            serializer.Serialize(_currentServerDailyImpulses.Values.ToList(), name: "DailyImpulseList.json");
         }
 
         /// <summary>

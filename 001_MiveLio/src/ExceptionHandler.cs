@@ -32,7 +32,7 @@ namespace MiveLio
         {
             try
             {
-                await exception.Response.Content.ReadAsStringAsync();
+                string content = exception.Response.Content;
                 BreakOnEx(exception);
             }
             catch

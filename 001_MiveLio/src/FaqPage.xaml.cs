@@ -3,7 +3,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using FormulaServiceClient.Temp;
 using MiveLio.UiLogic;
 namespace MiveLio
 {

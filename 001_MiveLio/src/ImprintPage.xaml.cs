@@ -1,4 +1,3 @@
-using MiveLio.ServiceClient.Utils;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

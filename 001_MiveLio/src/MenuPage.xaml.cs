@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MiveLio
 {
-    [XamlFilePath("MenuPage.xaml")]
     public partial class MenuPage : ContentPage
     {
         /// <summary>

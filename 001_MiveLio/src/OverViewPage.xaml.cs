@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MiveLio
 {
-    [XamlFilePath("OverViewPage.xaml")]
     public partial class OverViewPage : ContentPage
     {
         private Exercise exercise;

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MiveLio
 {
-    [XamlFilePath("QuotePage.xaml")]
     public partial class QuotePage : ContentPage
     {
         public QuotePage()

@@ -14,7 +14,7 @@ namespace MiveLio
             // No store receipt is read. The server receives the user account id together with this
             // fixed text.
             var receipt = "wird_nicht_mehr_benoetigt";
-            return new Receipt(membership.UserAccount.Id.ToString(), receipt);
+            return new Receipt(membership.UserAccount.Id.ToString(), receipt, StoreType.Google);
         }
 
         public static void StoreReceipt(String receiptData, Settings settings)

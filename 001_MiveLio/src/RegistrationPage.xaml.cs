@@ -3,9 +3,6 @@ using System;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DebugInstrumentation;
-using MiveLio.ServiceClient.Utils;
-using MiveLio.Common.Enumerations;
 
 namespace MiveLio
 {

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MiveLio
 {
-    [XamlFilePath("StepPlayerPage.xaml")]
     public partial class StepPlayerPage : ContentPage
     {
         /// <summary>

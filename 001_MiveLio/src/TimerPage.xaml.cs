@@ -2,8 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MiveLio.Controls;
-using DebugInstrumentation;
-using MiveLio.ServiceClient.Utils;
 
 namespace MiveLio
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using MiveLio.Api;
-using MiveLio.Api.Contracts;
 using MiveLio.Api.Models;
 using MiveLio.Utils;
 using MiveLio.ViewModel;

@@ -58,6 +58,26 @@ namespace MiveLio.MarkupExtensions
         }
     }
 
+    public class VimeoVideo
+    {
+        public Request request { get; set; }
+    }
+
+    public class Request
+    {
+        public Files files { get; set; }
+    }
+
+    public class Progressive
+    {
+        public int width { get; set; }
+        public string url { get; set; }
+    }
+
+    public class Hls
+    {
+    }
+
     public class Files
     {
         public Hls hls { get; set; }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Exercise = MiveLio.ViewModel.Exercise;
+using Video = MiveLio.ViewModel.Video;
 
 namespace MiveLio.UiLogic
 {

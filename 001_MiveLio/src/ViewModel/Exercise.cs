@@ -195,7 +195,7 @@ namespace MiveLio.ViewModel
         /// Iterates through given steps and adds them to the steps list
         /// </summary>
         /// <param name="steps"></param>
-        private void InitStepList(IList<ExerciseStep> steps)
+        private void InitStepList(IList<MiveLio.Api.Models.ExerciseStep> steps)
         {
             _steps = new List<Step>();
             foreach (var s in steps)
