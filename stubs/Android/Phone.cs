@@ -15,6 +15,20 @@ namespace Android.App
         /// <summary>The installed app's assets folder.</summary>
         public static string AssetsDir { get; set; }
 
+        /// <summary>
+        /// The installed app's private storage, seen by the app as its personal folder: HOME and
+        /// XDG_DOCUMENTS_DIR, which .NET on Linux takes for SpecialFolder.Personal.
+        /// </summary>
+        public static string DataDir
+        {
+            get => Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR");
+            set
+            {
+                Environment.SetEnvironmentVariable("HOME", value);
+                Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", value);
+            }
+        }
+
         /// <summary>The installed app's AndroidManifest.xml.</summary>
         public static string ManifestPath { get; set; }
 
@@ -39,6 +53,7 @@ namespace Android.App
         public static void RunUiThread(CancellationToken token)
         {
             uiThreadId = Thread.CurrentThread.ManagedThreadId;
+            SynchronizationContext.SetSynchronizationContext(new UiSynchronizationContext());
             try
             {
                 while (!token.IsCancellationRequested)
@@ -53,10 +68,37 @@ namespace Android.App
             }
         }
 
+        /// <summary>An alarm the app sets (its next time, local) or cancels (null).</summary>
+        public static event Action<PendingIntent, DateTime?> AlarmChanged;
+
+        internal static void ChangeAlarm(PendingIntent operation, DateTime? triggerAt) => AlarmChanged?.Invoke(operation, triggerAt);
+
         internal static void StartIntent(Content.Intent intent) => IntentStarted?.Invoke(intent);
 
         internal static void OpenUri(Uri uri) => UriOpened?.Invoke(uri);
 
         internal static void PostNotification(int id, Notification notification) => NotificationPosted?.Invoke(id, notification);
+
+        /// <summary>The UI thread's looper as seen by await: continuations go back to the queue.</summary>
+        private class UiSynchronizationContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => Phone.Post(() => d(state));
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                if (IsUiThread)
+                {
+                    d(state);
+                    return;
+                }
+                using (var done = new ManualResetEventSlim())
+                {
+                    Phone.Post(() => { try { d(state); } finally { done.Set(); } });
+                    done.Wait();
+                }
+            }
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
     }
 }

@@ -5,6 +5,8 @@ using Android.Graphics.Drawables;
 using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportEffect(typeof(MiveLio.Droid.BlurrEffect), "BlurrEffect")]
+
 namespace MiveLio.Droid
 {
     /// <summary>

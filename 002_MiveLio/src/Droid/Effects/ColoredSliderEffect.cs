@@ -6,7 +6,7 @@ using Android.Graphics;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ResolutionGroupName("MiveLio")]
+[assembly: ResolutionGroupName("SellaRex")]
 [assembly: ExportEffect(typeof(ColoredSliderEffect), "ColoredSliderEffect")]
 namespace MiveLio.Droid.Effects
 {
