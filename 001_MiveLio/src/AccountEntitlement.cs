@@ -73,9 +73,9 @@ namespace MiveLio
 
         public void SaveUser(string name, string mail, bool receivemail)
         {
-            // Only Basis accounts get a fresh one-week trial from now and are created online. Any
-            // other account is only updated.
-            if (UserAccount.Status == AccountStatus.Basis)
+            // Anonymous and Basis accounts get a fresh one-week trial from now and are created
+            // online. Any other account is only updated.
+            if (UserAccount.Status <= AccountStatus.Basis)
             {
                 UserAccount.ExpirationDate = DateTime.Now.Add(_expirationRange);
                 UserAccount.Status = AccountStatus.Basis;

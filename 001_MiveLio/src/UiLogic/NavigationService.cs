@@ -466,6 +466,8 @@ namespace MiveLio.UiLogic
             dictio.Add(PaPrivacy, new NavigationItem(PaPrivacy, typeof(Privacy), "HLDarkGrey", false));
             dictio.Add(PaConsulting, new NavigationItem(PaConsulting, typeof(ConsultingPage), "HLDarkGrey", false));
             dictio.Add(PaConsRegister, new NavigationItem(PaConsRegister, typeof(ConsRegister), "HLDarkGrey", false));
+            dictio.Add(PaQuote, new NavigationItem(PaQuote, typeof(QuotePage), "HLDarkGrey", false));
+            dictio.Add(PaDebugInfo, new NavigationItem(PaDebugInfo, typeof(DebugInfoPage), "HLDarkGrey", false));
 
             dictio.Add(PaSleepStories, new NavigationItem(PaSleepStories, typeof(MainPage), "HLDarkGrey", false));
 

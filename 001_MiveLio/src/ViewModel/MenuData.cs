@@ -72,7 +72,7 @@ namespace MiveLio.ViewModel
 					    exerciseMenuItem, // Ergänzende Übungen -> Premium-section separator
 					    // Premium items --- Muss bleiben (saubere Trennung Übersicht etc.)
 					    new MenuLink("FAQ",AccountStatus.Anonym),
-					    new MenuLink("Paul J. Elronix",AccountStatus.Anonym),
+					    new MenuLink("Max M. Muster",AccountStatus.Anonym),
 					    new MenuLink("Teilen",AccountStatus.Anonym){Icon = "share_menu_icon.png"},
 					    new MenuLink("Facebook",AccountStatus.Anonym){Icon = "facebook_menu_icon.png"},
 					    new MenuLink("Feedback",AccountStatus.Basis),
