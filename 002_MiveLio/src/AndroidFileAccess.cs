@@ -111,15 +111,14 @@ namespace MiveLio
         }
 
         /// <summary>
-        /// The target is opened with OpenWrite, so any existing longer file keeps its trailing
-        /// bytes.
+        /// The target is created anew, so an existing longer file is replaced as a whole.
         /// </summary>
         public void CopyContent(string relativeSource, string targetFile)
         {
             string filePath = getFilePathByName (targetFile);
             AssetManager assets = MiveLio.Droid.MainActivity.ma.ApplicationContext.Assets;
             Stream inputStream = assets.Open (relativeSource);
-            FileStream outputStream = File.OpenWrite (filePath);
+            FileStream outputStream = File.Create (filePath);
             streamCopy(inputStream, outputStream);
 
         }

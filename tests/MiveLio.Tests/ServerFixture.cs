@@ -15,7 +15,10 @@ namespace MiveLio.Tests
         public readonly string Url, Data;
         readonly Process _server;
 
-        public ServerFixture()
+        public ServerFixture() : this(true) { }
+
+        /// <param name="forThisProcess">false: leaves this process's MIVELIO_API_URL alone (a phone passes Url to its own process)</param>
+        internal ServerFixture(bool forThisProcess)
         {
             var bin = new DirectoryInfo(AppContext.BaseDirectory); // tests/MiveLio.Tests/bin/<config>/net10.0
             var root = bin;
@@ -38,7 +41,8 @@ namespace MiveLio.Tests
             listener.Stop();
             var dll = Path.Combine(server, "bin", bin.Parent!.Name, "net10.0", "MiveLioServer.dll");
             _server = Process.Start("dotnet", new[] { dll, "--urls", Url, "--data", Data });
-            Environment.SetEnvironmentVariable("MIVELIO_API_URL", Url);
+            if (forThisProcess)
+                Environment.SetEnvironmentVariable("MIVELIO_API_URL", Url);
             using var http = new HttpClient();
             for (var i = 0; ; i++)
             {
