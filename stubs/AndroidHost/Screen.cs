@@ -35,6 +35,7 @@ namespace AndroidHost
 
         private List<Page> inView = new List<Page>();
         private Page shown;
+        private string[] printed = new string[0];
         private readonly List<Alert> alerts = new List<Alert>();
 
         public Screen()
@@ -68,7 +69,8 @@ namespace AndroidHost
 
         /// <summary>
         /// Sends Appearing to the pages that came into view and Disappearing to those that left,
-        /// and prints the page in front when it is another than the last one printed.
+        /// and prints the page in front when it is another than the last one printed, else the
+        /// lines of it that changed.
         /// </summary>
         public void Refresh()
         {
@@ -83,11 +85,14 @@ namespace AndroidHost
             inView = chain;
             foreach (Page come in chain.Except(before))
                 come.SendAppearing();
+            string[] lines = Describe(front).Split('\n');
             if (front != shown)
-            {
-                shown = front;
-                Print(Describe(front));
-            }
+                Print(string.Join("\n", lines));
+            else
+                foreach (string line in lines.Except(printed))
+                    Print(line);
+            shown = front;
+            printed = lines;
         }
 
         /// <summary>
