@@ -17,6 +17,8 @@ namespace MiveLio.Tests
 
         /// <summary>The app's private storage (its personal folder).</summary>
         public readonly string Data = Directory.CreateTempSubdirectory("mivelio-phone-").FullName;
+        /// <summary>The server's data folder (null without a server); it reads its data files on each request.</summary>
+        public string? ServerData => _server?.Data;
         readonly StringBuilder _out = new();
         readonly string _url;
         ServerFixture? _server;
