@@ -23,8 +23,10 @@ namespace MiveLio.Tests
         Process _host = null!;
         int _seen;
 
-        Phone(bool withServer)
+        Phone(bool withServer, (string File, string Text)[] files)
         {
+            foreach (var (file, text) in files)
+                File.WriteAllText(Path.Combine(Data, file), text);
             _server = withServer ? new ServerFixture(false) : null;
             if (_server == null)
             {
@@ -38,7 +40,8 @@ namespace MiveLio.Tests
             Launch();
         }
 
-        public static Phone Start(bool withServer) => new Phone(withServer);
+        /// <param name="files">written into the data folder before the app starts, e.g. ("S_Settings.json", "{...}")</param>
+        public static Phone Start(bool withServer, params (string File, string Text)[] files) => new Phone(withServer, files);
 
         void Launch()
         {
