@@ -17,9 +17,7 @@ namespace MiveLio
                 // Utils.Settings.Set, because the lambdas below reload via Get and see only the
                 // stored settings.
                 Utils.Settings _settings = Utils.Settings.Get();
-                // Milliseconds reads only the millisecond part, so a time like 08:00 also has zero
-                // here and is replaced by 08:00.
-                if (_settings.tsImpulsReminder.Milliseconds == 0)
+                if (_settings.tsImpulsReminder.TotalMilliseconds == 0)
                 {
                     _settings.tsImpulsReminder = new TimeSpan(8, 0, 0);
                 }

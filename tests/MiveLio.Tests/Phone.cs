@@ -23,8 +23,10 @@ namespace MiveLio.Tests
         Process _host = null!;
         int _seen;
 
-        Phone(bool withServer)
+        Phone(bool withServer, (string Name, string Text)[] files)
         {
+            foreach (var (name, text) in files)
+                File.WriteAllText(Path.Combine(Data, name), text);
             _server = withServer ? new ServerFixture(false) : null;
             if (_server == null)
             {
@@ -38,7 +40,8 @@ namespace MiveLio.Tests
             Launch();
         }
 
-        public static Phone Start(bool withServer) => new Phone(withServer);
+        /// <param name="files">written into the app's data folder before it starts, e.g. S_Settings.json with a voucher</param>
+        public static Phone Start(bool withServer, params (string Name, string Text)[] files) => new Phone(withServer, files);
 
         void Launch()
         {
