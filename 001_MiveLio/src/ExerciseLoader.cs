@@ -146,7 +146,9 @@ namespace MiveLio
                 var filename = "ExerciseList.json";
                 IFileAccess fileAccess = App.Instance.Plattform.FileAccess;
                 var source = System.IO.Path.Combine(Files.PayloadFolder, filename);
-                fileAccess.CopyContent(source, filename);
+                // Only a first start copies the bundled list; later starts keep the saved one.
+                if (!fileAccess.FileExists(filename))
+                    fileAccess.CopyContent(source, filename);
             }
             catch (Exception ex)
             {

@@ -59,11 +59,13 @@ namespace MiveLio
         }
 
         /// <summary>
-        /// Access depends only on an active membership, not on Restriction.
+        /// The rule of NavigationService.NavigateTo: Anonym entries are open to everyone, any other
+        /// needs an active membership and an account status at least as high as Restriction.
         /// </summary>
         public Boolean HasAccess()
         {
-            return App.Instance.AccountInfo.IsMembershipActive;
+            AccountEntitlement ae = App.Instance.AccountInfo;
+            return (Restriction <= ae.Status) && ae.IsMembershipActive || (Restriction == AccountStatus.Anonym);
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace MiveLio.Tests
         Process _host = null!;
         int _seen;
 
-        Phone(bool withServer)
+        Phone(bool withServer, Action<Phone>? seed)
         {
             _server = withServer ? new ServerFixture(false) : null;
             if (_server == null)
@@ -35,10 +35,15 @@ namespace MiveLio.Tests
             }
             else
                 _url = _server.Url;
+            seed?.Invoke(this);
             Launch();
         }
 
-        public static Phone Start(bool withServer) => new Phone(withServer);
+        /// <param name="seed">writes into Data and ServerData before the app starts</param>
+        public static Phone Start(bool withServer, Action<Phone>? seed = null) => new Phone(withServer, seed);
+
+        /// <summary>The server's copy of its data folder (lists and content folders are read on each request); null without a server.</summary>
+        public string? ServerData => _server?.Data;
 
         void Launch()
         {

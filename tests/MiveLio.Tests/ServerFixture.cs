@@ -11,7 +11,7 @@ namespace MiveLio.Tests
     /// </summary>
     public sealed class ServerFixture : IDisposable
     {
-        public const string PremiumUserId = "11111111-1111-1111-1111-111111111111";
+        public const string PremiumUserId = "11111111-1111-1111-1111-111111111111", BasisUserId = "22222222-2222-2222-2222-222222222222";
         public readonly string Url, Data;
         readonly Process _server;
 
@@ -33,7 +33,7 @@ namespace MiveLio.Tests
                 File.Copy(file, file.Replace(source, Data));
             // The only place a premium date may come from: seed data the test writes itself.
             File.WriteAllText(Path.Combine(Data, "users.json"), "[{\"Id\":\"" + PremiumUserId
-                + "\",\"Name\":\"Pia\",\"Email\":\"pia@mail.example\",\"ReceiveMail\":true,\"PremiumUntil\":\"2031-01-01T00:00:00+00:00\"}]");
+                + "\",\"Name\":\"Pia\",\"Email\":\"pia@mail.example\",\"ReceiveMail\":true,\"PremiumUntil\":\"2031-01-01T00:00:00+00:00\"},{\"Id\":\"" + BasisUserId + "\",\"Name\":\"Bea\",\"Email\":\"bea@mail.example\"}]");
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
