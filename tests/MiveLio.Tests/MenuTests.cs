@@ -19,6 +19,13 @@ namespace MiveLio.Tests
         static void AwaitPremium(Phone phone) => Assert.True(SpinWait.SpinUntil(
             () => File.ReadAllText(Path.Combine(phone.Data, "Account")).Contains("\"Status\":2"), 20000), "no premium status stored");
 
+        /// <summary>
+        /// Waits until the start has stored the server's quote: it saves the settings it read when the app
+        /// started, so a setting changed before that is lost (AppStart/QuoteLoader, not this group's files).
+        /// </summary>
+        static void AwaitQuote(Phone phone) => Assert.True(SpinWait.SpinUntil(
+            () => File.ReadAllText(Path.Combine(phone.Data, "S_Settings.json")).Contains("\"LastSucessfullQuoteLoad\":\"20"), 20000), "no quote stored");
+
         /// <summary>Opens the side menu once it holds the server's exercises and videos (a page comes into view printed whole).</summary>
         static void Menu(Phone phone)
         {
@@ -105,6 +112,7 @@ namespace MiveLio.Tests
         {
             using var phone = Phone.Start(withServer: true);
             Menu(phone);
+            AwaitQuote(phone);
             phone.Send("tap Atemraum heart_gray.png");
             phone.Expect("- sound.png | Atemraum | heart_green.png");
             Assert.Equal(new[] { "Atemraum" }, Settings(phone)["lFavoriten"]!.ToObject<string[]>());
@@ -118,6 +126,7 @@ namespace MiveLio.Tests
         {
             using var phone = Phone.Start(withServer: true, p => SeedAccount(p, ServerFixture.PremiumUserId));
             AwaitPremium(phone);
+            AwaitQuote(phone);
             Menu(phone);
             phone.Send("tap Der Atem");
             phone.Expect("!! Hinweis");

@@ -33,7 +33,7 @@ namespace MiveLio.Tests
                 File.Copy(file, file.Replace(source, Data));
             // The only place a premium date may come from: seed data the test writes itself.
             File.WriteAllText(Path.Combine(Data, "users.json"), "[{\"Id\":\"" + PremiumUserId
-                + "\",\"Name\":\"Pia\",\"Email\":\"pia@mail.example\",\"ReceiveMail\":true,\"PremiumUntil\":\"2031-01-01T00:00:00+00:00\"},{\"Id\":\"" + BasisUserId + "\",\"Name\":\"Bea\",\"Email\":\"bea@mail.example\"}]");
+                + "\",\"Name\":\"Pia\",\"Email\":\"pia@mail.example\",\"ReceiveMail\":true,\"PremiumUntil\":\"2031-01-01T00:00:00+00:00\"},{\"Id\":\"" + BasisUserId + "\",\"Name\":\"Bea\",\"Email\":\"bea@mail.example\",\"ReceiveMail\":false}]");
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
