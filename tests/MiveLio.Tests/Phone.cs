@@ -25,7 +25,7 @@ namespace MiveLio.Tests
         Process _host = null!;
         int _seen;
 
-        Phone(bool withServer, (string File, string Text)[] files)
+        Phone(bool withServer, (string File, string Text)[] files, Action<Phone>? seed = null)
         {
             foreach (var (file, text) in files)
                 File.WriteAllText(Path.Combine(Data, file), text);
@@ -39,11 +39,15 @@ namespace MiveLio.Tests
             }
             else
                 _url = _server.Url;
+            seed?.Invoke(this);
             Launch();
         }
 
         /// <param name="files">written into the data folder before the app starts, e.g. ("S_Settings.json", "{...}")</param>
         public static Phone Start(bool withServer, params (string File, string Text)[] files) => new Phone(withServer, files);
+
+        /// <param name="seed">writes into Data and ServerData before the app starts</param>
+        public static Phone Start(bool withServer, Action<Phone> seed) => new Phone(withServer, new (string, string)[0], seed);
 
         void Launch()
         {
