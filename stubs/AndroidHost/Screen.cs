@@ -294,6 +294,8 @@ namespace AndroidHost
                 input.Text = words[2];
             else if (verb == "toggle" && named?.Element is Switch toggle)
                 toggle.IsToggled = !toggle.IsToggled;
+            else if (verb == "slide" && words.Length == 3 && named?.Element is Slider slider && double.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
+                slider.Value = value;
             else if (verb == "time" && words.Length == 3 && named?.Element is TimePicker picker && TimeSpan.TryParseExact(words[2], @"h\:mm", CultureInfo.InvariantCulture, out TimeSpan time))
                 picker.Time = time;
             else if (verb == "menu" && flyout != null)
@@ -307,7 +309,7 @@ namespace AndroidHost
                     Print("# nothing to go back to");
             }
             else
-                Print("# type: tap TEXT|NAME, enter NAME TEXT, toggle NAME, time NAME HH:MM, menu, back");
+                Print("# type: tap TEXT|NAME, enter NAME TEXT, toggle NAME, slide NAME VALUE, time NAME HH:MM, menu, back");
             Refresh();
         }
     }
