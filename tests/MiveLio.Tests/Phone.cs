@@ -23,7 +23,7 @@ namespace MiveLio.Tests
         Process _host = null!;
         int _seen;
 
-        Phone(bool withServer)
+        Phone(bool withServer, Action<string>? seed)
         {
             _server = withServer ? new ServerFixture(false) : null;
             if (_server == null)
@@ -35,10 +35,12 @@ namespace MiveLio.Tests
             }
             else
                 _url = _server.Url;
+            seed?.Invoke(Data);
             Launch();
         }
 
-        public static Phone Start(bool withServer) => new Phone(withServer);
+        /// <param name="seed">writes into the data folder before the first start (e.g. a voucher in S_Settings.json)</param>
+        public static Phone Start(bool withServer, Action<string>? seed = null) => new Phone(withServer, seed);
 
         void Launch()
         {
