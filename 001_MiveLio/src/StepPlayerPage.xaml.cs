@@ -121,13 +121,12 @@ namespace MiveLio
 
                 if (_engine.Step.ImageCount > 0)
                 {
-                    // Each image gets an equal share of the track. Example: a 120 s track with 4
-                    // images gives 30 s each, so at 75 s the index is 2. If the track is shorter
-                    // than the image count, this duration is 0 and the division below throws; the
-                    // catch reports it.
-                    long imageStepDuration = (long)(_engine.TrackLength / _engine.Step.ImageCount);
+                    // Each image gets an equal share of the track, at least a second, and the last
+                    // image stays up to the end. Example: a 120 s track with 4 images gives 30 s
+                    // each, so at 75 s the index is 2.
+                    long imageStepDuration = Math.Max(1, _engine.TrackLength / _engine.Step.ImageCount);
 
-                    int expectedImagePosition = (int)(_engine.ElapsedSeconds / imageStepDuration);
+                    int expectedImagePosition = (int)Math.Min(_engine.ElapsedSeconds / imageStepDuration, _engine.Step.ImageCount - 1);
                     if (expectedImagePosition != CurrentImageIndex)
                     {
                         CurrentImageIndex = expectedImagePosition;
