@@ -1,6 +1,4 @@
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using Xunit;
 
@@ -30,15 +28,7 @@ namespace MiveLio.Tests
             foreach (var (file, text) in files)
                 File.WriteAllText(Path.Combine(Data, file), text);
             _server = withServer ? new ServerFixture(false) : null;
-            if (_server == null)
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                _url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
-                listener.Stop();
-            }
-            else
-                _url = _server.Url;
+            _url = _server?.Url ?? ServerFixture.FreeUrl();
             seed?.Invoke(this);
             Launch();
         }

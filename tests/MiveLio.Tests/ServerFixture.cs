@@ -35,10 +35,7 @@ namespace MiveLio.Tests
             File.WriteAllText(Path.Combine(Data, "users.json"), "[{\"Id\":\"" + PremiumUserId
                 + "\",\"Name\":\"Pia\",\"Email\":\"pia@mail.example\",\"ReceiveMail\":true,\"PremiumUntil\":\"2031-01-01T00:00:00+00:00\"},{\"Id\":\"" + BasisUserId + "\",\"Name\":\"Bea\",\"Email\":\"bea@mail.example\",\"ReceiveMail\":false}]");
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
-            listener.Stop();
+            Url = FreeUrl();
             var dll = Path.Combine(server, "bin", bin.Parent!.Name, "net10.0", "MiveLioServer.dll");
             _server = Process.Start("dotnet", new[] { dll, "--urls", Url, "--data", Data });
             if (forThisProcess)
@@ -49,6 +46,16 @@ namespace MiveLio.Tests
                 try { http.GetAsync(Url + "api/Exercises").Result.EnsureSuccessStatusCode(); break; }
                 catch when (i < 150 && !_server.HasExited) { Thread.Sleep(200); }
             }
+        }
+
+        /// <summary>An address on a loopback port that nothing listens on.</summary>
+        internal static string FreeUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+            listener.Stop();
+            return url;
         }
 
         public void Dispose()
