@@ -64,7 +64,7 @@ namespace MiveLio
                 if (z.dtoVoucherValidUntil.Ticks > DateTimeOffset.Now.Ticks)
                     return true;
 
-                if (Status != AccountStatus.Basis)
+                if (Status != AccountStatus.Anonym)
                     return true;
 
                 return false;

@@ -14,8 +14,10 @@ namespace MiveLio.Tests
         [Fact]
         public void The_servers_newer_quote_opens_its_page_at_start_only_when_the_switch_is_on()
         {
-            using var on = Phone.Start(true, ("S_Settings.json", "{\"IsShowNewQuotes\":true}"));
-            using var off = Phone.Start(true);
+            // The quote is loaded for members only: a registered Basis account.
+            var basis = ("Account", $"{{\"Id\":\"{ServerFixture.BasisUserId}\",\"Status\":1}}");
+            using var on = Phone.Start(true, ("S_Settings.json", "{\"IsShowNewQuotes\":true}"), basis);
+            using var off = Phone.Start(true, basis);
             on.Expect("== Zitat des Monats ==");
             Assert.Contains("Label: Der Geist ist alles. Was du denkst, das wirst du.\n  Label: Buddha\n", on.Expect("Switch OnOffSwitch: on"));
 

@@ -45,11 +45,11 @@ namespace MiveLio.Tests
         static JObject Settings(Phone phone) => JObject.Parse(File.ReadAllText(Path.Combine(phone.Data, "S_Settings.json")));
 
         [Fact]
-        public void An_anonymous_user_is_led_to_the_registration_and_a_basis_user_is_refused_premium_entries()
+        public void An_anonymous_user_is_led_to_the_registration_and_a_basis_user_opens_basis_entries_but_not_premium_ones()
         {
             using var phone = Phone.Start(withServer: true);
             Menu(phone);
-            phone.Send("tap Atemraum");
+            phone.Send("tap Timer");
             phone.Expect("!! Anmelden");
             phone.Send("Anmelden");
             phone.Expect("== Anmeldung ==");
@@ -62,6 +62,9 @@ namespace MiveLio.Tests
             var shown = phone.Expect("== Philosophie ==");
             Assert.DoesNotContain("!!", shown);
             Assert.DoesNotContain("== Atemraum", shown);
+            phone.Send("menu");
+            phone.Send("tap Timer");
+            phone.Expect("== Timer ==");
         }
 
         [Fact]
@@ -112,7 +115,6 @@ namespace MiveLio.Tests
         {
             using var phone = Phone.Start(withServer: true);
             Menu(phone);
-            AwaitQuote(phone);
             phone.Send("tap Atemraum heart_gray.png");
             phone.Expect("- sound.png | Atemraum | heart_green.png");
             Assert.Equal(new[] { "Atemraum" }, Settings(phone)["lFavoriten"]!.ToObject<string[]>());
