@@ -84,7 +84,13 @@ namespace MiveLio
                 UserAccount.CreateOnline();
             }
             else
-                UserAccount.UpdateOnline();            
+            {
+                // The id stays, so the server finds the user to update.
+                UserAccount.Name = name;
+                UserAccount.Mail = mail;
+                UserAccount.ReceiveMail = receivemail;
+                UserAccount.UpdateOnline();
+            }
         }
 
         public async Task UpdateStatus()

@@ -26,8 +26,8 @@ namespace MiveLio
 		}
 
 		/// <summary>
-		/// Not awaited by OnAppearing, so exceptions from the image download are not observed by
-		/// the caller.
+		/// Not awaited by OnAppearing. A failed image download is handled here, and the texts are
+		/// shown without the image.
 		/// </summary>
 		protected async Task UpdateUI()
 		{
@@ -36,17 +36,24 @@ namespace MiveLio
 			if (_ann != null)
 			{
 				byte[] imageBytes;
-				using (var httpClient = new System.Net.Http.HttpClient())
+				try
 				{
-					var httpResponse = await httpClient.GetAsync(_ann.ImageFileName);
-					httpResponse.EnsureSuccessStatusCode();
+					using (var httpClient = new System.Net.Http.HttpClient())
+					{
+						var httpResponse = await httpClient.GetAsync(_ann.ImageFileName);
+						httpResponse.EnsureSuccessStatusCode();
 
-					imageBytes = await httpResponse.Content.ReadAsByteArrayAsync();
+						imageBytes = await httpResponse.Content.ReadAsByteArrayAsync();
 
-					var ims = imageBytes;
-					// A new MemoryStream is built per call because the image source may read the
-					// stream more than once.
-					imgVorschau.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(ims));
+						var ims = imageBytes;
+						// A new MemoryStream is built per call because the image source may read the
+						// stream more than once.
+						imgVorschau.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(ims));
+					}
+				}
+				catch (Exception ex)
+				{
+					ExceptionHandler.Handle(ex);
 				}
 
 				lblText1.Text = "Neu ab " + _ann.ReleaseDatum;

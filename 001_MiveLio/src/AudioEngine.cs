@@ -14,6 +14,10 @@ namespace MiveLio
         public event EventHandler PlayProgress;
         private Exercise _exercise;
         private IAudioPlayer _player;
+        /// <summary>
+        /// The engine that last subscribed to the shared player; a new engine removes its handlers.
+        /// </summary>
+        private static AudioEngine _subscribed;
         public ImageSource Image { get; private set; }
         public String ExerciseTitle
         {
@@ -71,8 +75,12 @@ namespace MiveLio
             _player = App.Instance.Plattform.AudioPlayer;
 
             //In case the player still has some mechanism until it is released/closed, we want to get rid of additional event handlers.
-            _player.OpenCompleted -= _player_OpenCompleted;
-            _player.PlayCompleted -= _player_PlayCompleted;
+            if (_subscribed != null)
+            {
+                _player.OpenCompleted -= _subscribed._player_OpenCompleted;
+                _player.PlayCompleted -= _subscribed._player_PlayCompleted;
+                _subscribed._exercise.PropertyChanged -= _subscribed.ExercisePropertyChanged;
+            }
 
             // The previous track is stopped and released before this engine subscribes, so an old
             // track cannot fire into new handlers.
@@ -85,6 +93,7 @@ namespace MiveLio
             }
             _player.OpenCompleted += _player_OpenCompleted;
             _player.PlayCompleted += _player_PlayCompleted;
+            _subscribed = this;
         }
 
         private void _player_OpenCompleted(object sender, EventArgs e)

@@ -31,9 +31,9 @@ namespace MiveLio
 
 			Settings mySettings = Settings.Get();
 
-			// A null date means nothing was ever booked or the last booking was cancelled. An
-			// empty string means an expired booking was cleared on an earlier visit.
-			if (mySettings.strConsDatum != null)
+			// A null or empty date means nothing is booked: never booked, cancelled, or an expired
+			// booking cleared on an earlier visit.
+			if (!string.IsNullOrEmpty(mySettings.strConsDatum))
 			{
 				// Überprüfe ob der Termin schon vorbei ist
 				string sDateAll = mySettings.strConsDatum + " " + mySettings.strConsUhrzeit;
@@ -135,6 +135,7 @@ namespace MiveLio
 					}
 					else
 					{
+						this.btnConsCancel.IsEnabled = true;
 						await this.DisplayAlert("Live-Coaching mit Jan", "Achtung! Dein Termin konnte nicht storniert werden! Bitte prüfe deine Internetverbindung und versuche es dann noch mal oder melde dich beim Support.\nFehlermeldung des Servers: " + resp.Response.StatusCode.ToString(), "OK");
 					}
 				}

@@ -9,7 +9,7 @@ namespace MiveLio
     {
         public static void Handle(Exception exception, bool userShouldKnow)
         {
-            Handle(exception, true, String.Empty);
+            Handle(exception, userShouldKnow, String.Empty);
         }
 
         /// <summary>

@@ -77,6 +77,7 @@ namespace MiveLio
         {
             Task.Run(() =>
             {
+                var downloaded = false;
                 try
                 {
                     // For these ids the url argument is ignored and a fixed address is used
@@ -108,6 +109,7 @@ namespace MiveLio
                     // Unpacks into a folder named after the exercise id. Compressor deletes the
                     // temp file itself.
                     compressor.Unzip(tempFilename, exercise.Id);
+                    downloaded = true;
                 }
                 catch (Exception ex)
                 {
@@ -119,7 +121,8 @@ namespace MiveLio
                 finally
                 {
                     exercise.Loading = false;
-                    if (exercise.UpdateAvailable)
+                    // A pending update is swapped in only once its data has been downloaded.
+                    if (exercise.UpdateAvailable && downloaded)
                     {
                         //Replace entrys.
                         _currentVMExercises.Remove(exercise.Id);
@@ -177,9 +180,8 @@ namespace MiveLio
                         if (local.IsPublishedOlderThen(item.Published))
                         {
                             local.UpdateAvailable = true;
-                            // Add throws if this id is already pending from an earlier pass. That
-                            // sends the rest of the pass to the catch.
-                            _availableUpdates.Add(item.Id, item);
+                            // An id still pending from an earlier pass gets the newest version.
+                            _availableUpdates[item.Id] = item;
                         }
                     }
                     else

@@ -80,9 +80,8 @@ namespace MiveLio
 
         private bool ValidateMail()
         {
-            // Matches the raw entry text, not the trimmed Mail property, so surrounding spaces can
-            // make the check fail.
-            return regex.Match(MailEntry.Text).Success;
+            // Matches the trimmed Mail property, so surrounding spaces in the entry do not count.
+            return regex.Match(Mail).Success;
         }
         private void SwitchEnabled(bool enabled)
         {

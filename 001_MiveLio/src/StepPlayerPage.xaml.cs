@@ -35,6 +35,10 @@ namespace MiveLio
         /// handlers alive for the return.
         /// </summary>
         private bool _goesToDescription = false;
+        /// <summary>
+        /// True while the page itself moves the seek bar, so that move is not taken as a user seek.
+        /// </summary>
+        private bool _seekBarFromCode = false;
 
         private RelativeLayout rootLayout;
         private Image ImageA;
@@ -112,12 +116,14 @@ namespace MiveLio
         {
             try
             {
+                _seekBarFromCode = true;
                 if (_engine.TrackLength > 0)
                 {
                     seekBar.Maximum = _engine.TrackLength;
                 }
 
                 seekBar.Value = _engine.ElapsedSeconds;
+                _seekBarFromCode = false;
 
                 if (_engine.Step.ImageCount > 0)
                 {
@@ -149,9 +155,9 @@ namespace MiveLio
 
         private void SeekBarValueChanged(object sender, ValueChangedEventArgs args)
         {
-            // Progress updates move the value by about a second, so only jumps of more than 5 s
-            // count as a user seek. This stops the engine seeking on its own ticks.
-            if (System.Math.Abs(args.NewValue - args.OldValue) > 5)
+            // Only jumps of more than 5 s that the page did not make itself count as a user seek.
+            // This stops the engine seeking on its own ticks, resets and track changes.
+            if (!_seekBarFromCode && System.Math.Abs(args.NewValue - args.OldValue) > 5)
             {
                 int newValue = (int)args.NewValue;
                 _engine.Seek(newValue);
@@ -277,10 +283,12 @@ namespace MiveLio
         /// </summary>
         private void Player_Completed(object sender, EventArgs e)
         {
+            _seekBarFromCode = true;
             seekBar.Value = 0;
             _engine.SkipNext();
             UpdateUI();
             seekBar.Value = 0;
+            _seekBarFromCode = false;
         }
 
         private bool currentAnimationIsRunning()

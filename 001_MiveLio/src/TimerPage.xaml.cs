@@ -56,14 +56,13 @@ namespace MiveLio
 
             btnPlusMinutes.Clicked += (sender, e) =>
             {
-                // Only the minutes component of the span is tested and used, so totals stay below
-                // one hour; at 59 the button does nothing.
-                if (tsGesamtMinutes.Minutes < 59)
+                // This button keeps totals below one hour; at 59 minutes or more it does nothing.
+                if (tsGesamtMinutes.TotalMinutes < 59)
                 {
                     tsGesamtMinutes = tsGesamtMinutes.Add(new TimeSpan(0, 1, 0));
                     // Interval is total divided by step count as a float, e.g. 12 minutes over 5
                     // steps gives 2.4 minutes, shown as 02:24.
-                    float fRatio = (float)tsGesamtMinutes.Minutes / nIntervalSteps;
+                    float fRatio = (float)tsGesamtMinutes.TotalMinutes / nIntervalSteps;
                     tsIntervalMinutes = TimeSpan.FromMinutes(fRatio);
                     UpdateText();
                 }
@@ -75,7 +74,7 @@ namespace MiveLio
                 if (tsGesamtMinutes.TotalMinutes > 1)
                 {
                     tsGesamtMinutes = tsGesamtMinutes.Subtract(new TimeSpan(0, 1, 0));
-                    float fRatio = (float)tsGesamtMinutes.Minutes / nIntervalSteps;
+                    float fRatio = (float)tsGesamtMinutes.TotalMinutes / nIntervalSteps;
                     tsIntervalMinutes = TimeSpan.FromMinutes(fRatio);
                     UpdateText();
                 }
@@ -96,8 +95,7 @@ namespace MiveLio
             };
             btnMinusIntervallMinutes.Clicked += (sender, e) =>
             {
-                // Keeps the interval at one minute or more, which the modulo test in the tick
-                // handler relies on to avoid dividing by zero.
+                // Keeps the interval at one minute or more.
                 if (tsIntervalMinutes.TotalMinutes > 1)
                 {
                     tsIntervalMinutes = tsIntervalMinutes.Subtract(new TimeSpan(0, 1, 0));
@@ -110,7 +108,7 @@ namespace MiveLio
                 // No upper bound here; many steps shrink the interval below one minute, e.g. 12
                 // minutes over 30 steps gives 24 seconds.
                 nIntervalSteps = nIntervalSteps + 1;
-                float fRatio = (float)tsGesamtMinutes.Minutes / nIntervalSteps;
+                float fRatio = (float)tsGesamtMinutes.TotalMinutes / nIntervalSteps;
                 tsIntervalMinutes = TimeSpan.FromMinutes(fRatio);
                 UpdateText();
             };
@@ -120,7 +118,7 @@ namespace MiveLio
                 // zero.
                 if (nIntervalSteps > 1)
                     nIntervalSteps = nIntervalSteps - 1;
-                float fRatio = (float)tsGesamtMinutes.Minutes / nIntervalSteps;
+                float fRatio = (float)tsGesamtMinutes.TotalMinutes / nIntervalSteps;
                 tsIntervalMinutes = TimeSpan.FromMinutes(fRatio);
                 UpdateText();
             };
@@ -143,14 +141,13 @@ namespace MiveLio
         {
             if (bIsRunning)
             {
-                // The mm\:ss format shows only the minutes and seconds parts, so an hour or more
-                // would wrap around.
-                lblMinutes.Text = tsMinutesToGO.ToString(@"mm\:ss");
+                // Whole minutes are not wrapped at 60, e.g. 75 minutes show as "75:00".
+                lblMinutes.Text = string.Format("{0:00}:{1:00}", (int)tsMinutesToGO.TotalMinutes, tsMinutesToGO.Seconds);
                 lblGesamtZeit.Text = "Restzeit in Minuten";
             }
             else
             {
-                lblMinutes.Text = tsGesamtMinutes.ToString(@"mm\:ss");
+                lblMinutes.Text = string.Format("{0:00}:{1:00}", (int)tsGesamtMinutes.TotalMinutes, tsGesamtMinutes.Seconds);
                 lblGesamtZeit.Text = "Gesamtzeit in Minuten";
             }
             string sInterval = tsIntervalMinutes.ToString(@"mm\:ss");
@@ -207,6 +204,9 @@ namespace MiveLio
                 // Elapsed time is measured from this moment, so late or skipped ticks do not make
                 // the countdown drift.
                 DateTime dtStartTime = DateTime.Now;
+                // The second of the last interval bell, so it rings once and not on every tick of
+                // that second.
+                int nLastBellSecond = -1;
 
                 // Ticks every 50 ms; the callback runs again for as long as it returns true.
                 Device.StartTimer(TimeSpan.FromSeconds(0.05), () =>
@@ -242,8 +242,11 @@ namespace MiveLio
                         // timer stops.
                         bIsRunning = false;
                     }
-                    else if ((int)tsMinutesToGO.TotalSeconds % (int)tsIntervalMinutes.TotalSeconds == 0 && (int)tsMinutesToGO.TotalSeconds > 1)
+                    // An interval under one second (many steps) rings no interval bell.
+                    else if ((int)tsIntervalMinutes.TotalSeconds > 0 && (int)tsMinutesToGO.TotalSeconds % (int)tsIntervalMinutes.TotalSeconds == 0 && (int)tsMinutesToGO.TotalSeconds > 1
+                        && (int)tsMinutesToGO.TotalSeconds != nLastBellSecond)
                     {
+                        nLastBellSecond = (int)tsMinutesToGO.TotalSeconds;
                         _audioPlayer.Pause();
                         _audioPlayer.PlaySound("bell.mp3");
                     }
@@ -274,7 +277,7 @@ namespace MiveLio
             // and step count, dropping manual interval changes.
             tsMinutesToGO = TimeSpan.FromSeconds(tsGesamtMinutes.TotalSeconds);
 
-            float fRatio = (float)tsGesamtMinutes.Minutes / nIntervalSteps;
+            float fRatio = (float)tsGesamtMinutes.TotalMinutes / nIntervalSteps;
             tsIntervalMinutes = TimeSpan.FromMinutes(fRatio);
 
             btnStartStop.Text = "Timer starten";

@@ -87,6 +87,7 @@ namespace MiveLio
 		{
 			Task.Run(() =>
 			 {
+				 var downloaded = false;
 				 try
 				 {
 					 var fa = App.Instance.Plattform.FileAccess;
@@ -101,6 +102,7 @@ namespace MiveLio
 
 					 var comp = new Compressor();
 					 comp.Unzip(tempName, video.Id);
+					 downloaded = true;
 				 }
 				 catch (Exception ex)
 				 {
@@ -110,9 +112,8 @@ namespace MiveLio
 				 {
 					 video.Loading = false;
 
-					 // The pending update is applied even when the download failed, so the list
-					 // then shows the new version.
-					 if (video.UpdateAvailable)
+					 // The pending update is applied only once its data has been downloaded.
+					 if (video.UpdateAvailable && downloaded)
 					 {
 						 _currentVMVideos.Remove(video.Id);
 						 // Remove then Add replaces the entry; Add alone throws on an existing id.
@@ -173,9 +174,10 @@ namespace MiveLio
 					Video localVideo = null;
 					if (_currentVMVideos.TryGetValue(video.Id, out localVideo))
 					{
-						// A known id gets a fresh view model, but its stored server model is kept
-						// unchanged.
+						// A known id gets a fresh view model and its stored server model is replaced,
+						// so the saved list holds what the menu shows.
 						_currentVMVideos[video.Id] = new Video(video);
+						_currentServerVideos[video.Id] = video;
 					}
 					else
 					{

@@ -39,6 +39,13 @@ namespace MiveLio.Tests
             phone.Send("tap Vorschau");
             var page = phone.Expect("lblText3: Zwei Schritte zum Einschlafen.");
             Assert.Contains("  Label lblText1: Neu ab 01.07.2025\n  Image imgVorschau: Xamarin.Forms.StreamImageSource\n  Label lblText2: Neue Übung: Abendruhe\n", page);
+
+            // Without its image the announcement is shown all the same.
+            File.Delete(Path.Combine(phone.ServerData!, "images", "vorschau.png"));
+            phone.Send("tap Exit");
+            phone.Expect("== MainPage ==");
+            phone.Send("tap Vorschau");
+            Assert.DoesNotContain("StreamImageSource", phone.Expect("lblText3: Zwei Schritte zum Einschlafen."));
         }
 
         [Fact]

@@ -4,7 +4,7 @@ namespace MiveLio.Tests
 {
     /// <summary>
     /// The error paths the jobs rest on: registration's refusals, a start without the server, a booking the
-    /// server refuses because the slot was taken meanwhile.
+    /// server refuses because the slot was taken meanwhile, a cancellation it refuses.
     /// </summary>
     public sealed class ErrorPathTests
     {
@@ -68,6 +68,29 @@ namespace MiveLio.Tests
             phone.Send("tap Exit");
             phone.Send("tap Live-Coaching mit Max");
             Assert.DoesNotContain("Termin stornieren", phone.Expect("btnConsRegister: Termin vereinbaren"));
+        }
+
+        [Fact]
+        public void A_cleared_booking_date_opens_the_booking_and_a_refused_cancellation_may_be_tried_again()
+        {
+            using var phone = Phone.Start(true, ("S_Settings.json", "{\"strConsDatum\":\"\",\"strConsUhrzeit\":\"\"}"));
+            phone.Expect("== MainPage ==");
+            phone.Send("tap Live-Coaching mit Max");
+            phone.Expect("btnConsRegister: Termin vereinbaren");
+
+            // A booking of a record the server no longer holds: it refuses to cancel it.
+            File.WriteAllText(Path.Combine(phone.Data, "S_Settings.json"),
+                "{\"strConsDatum\":\"14.06.2030\",\"strConsUhrzeit\":\"18:00\",\"strConsID\":\"gone\",\"nConsSlotnummer\":1}");
+            phone.Restart(withServer: true);
+            phone.Expect("== MainPage ==");
+            phone.Send("tap Live-Coaching mit Max");
+            phone.Send("tap Termin stornieren");
+            phone.Expect("[Stornieren] [Abbruch]");
+            phone.Send("Stornieren");
+            phone.Expect("Fehlermeldung des Servers: NotFound");
+            phone.Send("OK");
+            phone.Send("tap Termin stornieren");
+            phone.Expect("[Stornieren] [Abbruch]");
         }
     }
 }

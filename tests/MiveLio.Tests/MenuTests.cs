@@ -96,6 +96,17 @@ namespace MiveLio.Tests
                 File.WriteAllText(list, Regex.Replace(File.ReadAllText(list), "(\"Philosophie\",\\s*\"Published\": \")2024", "${1}2026"));
             });
             Menu(phone);
+            // A download that fails leaves the update on offer.
+            var content = Path.Combine(phone.ServerData!, "content", "dc3c06a3-0fac-4783-824e-aa9ccaaf3b7e");
+            Directory.Move(content, content + ".gone");
+            phone.Send("tap Philosophie");
+            phone.Expect("!! Update verfügbar");
+            phone.Send("Jetzt laden");
+            phone.Expect("(E7005)");
+            Directory.Move(content + ".gone", content);
+            phone.Restart(withServer: true);
+
+            Menu(phone);
             phone.Send("tap Philosophie");
             phone.Expect("!! Update verfügbar");
             phone.Send("Jetzt laden");
@@ -126,7 +137,13 @@ namespace MiveLio.Tests
         [Fact]
         public void A_video_warns_of_streaming_until_told_not_to_and_opens_its_page()
         {
-            using var phone = Phone.Start(withServer: true, p => SeedAccount(p, ServerFixture.PremiumUserId));
+            using var phone = Phone.Start(withServer: true, p =>
+            {
+                SeedAccount(p, ServerFixture.PremiumUserId);
+                // The list an earlier start saved, with a title the server has changed since.
+                File.WriteAllText(Path.Combine(p.Data, "VideoList.json"),
+                    "[{\"Id\":\"176aa4bc-a123-4095-8ab7-b4225584b09e\",\"Title\":\"Die Hände 2024\",\"Link\":\"1\",\"Published\":\"2024-01-01T00:00:00+00:00\"}]");
+            });
             AwaitPremium(phone);
             AwaitQuote(phone);
             Menu(phone);
@@ -142,6 +159,15 @@ namespace MiveLio.Tests
             var shown = phone.Expect("== Die Hände ==");
             Assert.DoesNotContain("!!", shown);
             phone.Expect("ExtendedVideoPlayer Player");
+
+            // Without the server the menu shows the titles it showed last.
+            phone.Restart(withServer: false);
+            phone.Expect("(E3002)");
+            phone.Send("Ok");
+            phone.Send("menu");
+            var menu = phone.Expect("- Impressum\n");
+            Assert.Contains("Die Hände", menu);
+            Assert.DoesNotContain("Die Hände 2024", menu);
         }
 
         [Fact]

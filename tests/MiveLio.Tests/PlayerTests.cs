@@ -18,8 +18,7 @@ namespace MiveLio.Tests
             using var phone = Start();
             phone.Expect("== MainPage ==");
             // The first step's track made 7.92 s long: 110 silent MPEG 2.5 layer III frames of 72 bytes at 8 kbit/s.
-            File.WriteAllBytes(Path.Combine(phone.Data, Formula, "formel1.mp3"),
-                Enumerable.Repeat(new byte[] { 0xFF, 0xE3, 0x18, 0xC4 }.Concat(new byte[68]), 110).SelectMany(f => f).ToArray());
+            Track(phone, "formel1.mp3", 110);
             phone.Send("tap 12 Minuten");
             phone.Expect("    - Die Formel | 12 Minuten");
             phone.Send("tap Ankommen");
@@ -45,7 +44,21 @@ namespace MiveLio.Tests
             Assert.DoesNotContain("0:06", phone.Expect("LengthPos: 0:07 / 0:07"));
             var end = phone.Expect("SubTitleLabel: Die Formel");
             Assert.Contains("/formel2.png\n", end + phone.Expect("LengthPos: 0:00 / 0:00"));
+
+            // From late in a 20 s track to a step of 8 s: the new track plays from its start.
+            Track(phone, "formel1.mp3", 278);
+            Track(phone, "formel2.mp3", 111);
+            phone.Send("tap Zurück");
+            phone.Expect("LengthPos: 0:01 / 0:20");
+            phone.Send("slide seekBar 15");
+            phone.Expect("LengthPos: 0:15 / 0:20");
+            phone.Send("tap Weiter");
+            Assert.DoesNotContain("0:07 / 0:07", phone.Expect("LengthPos: 0:01 / 0:07"));
         }
+
+        /// <summary>Writes a silent track of the given number of 72 ms frames over a step's track.</summary>
+        static void Track(Phone phone, string name, int frames) => File.WriteAllBytes(Path.Combine(phone.Data, Formula, name),
+            Enumerable.Repeat(new byte[] { 0xFF, 0xE3, 0x18, 0xC4 }.Concat(new byte[68]), frames).SelectMany(f => f).ToArray());
 
         [Fact]
         public void The_timer_sets_total_interval_and_steps_and_counts_down_until_stopped()
@@ -70,6 +83,19 @@ namespace MiveLio.Tests
             var stopped = phone.Expect("btnStartStop: Timer starten");
             Assert.Contains("lblMinutes: 01:00", stopped);
             Assert.Contains("Button btnPlusMinutes: +", stopped);
+
+            // An hour in all: shown whole, kept when the steps change, and counted down.
+            phone.Send("tap Exit");
+            phone.Send("tap Timer");
+            phone.Expect("lblIntervallSteps: 1 Schritt");
+            phone.Send("tap btnPlusIntervallSteps");
+            for (var i = 0; i < 24; i++)
+                phone.Send("tap btnPlusIntervallMinutes");
+            phone.Expect("lblMinutes: 60:00\n  Label lblIntervallMinutes: 30:00 Minuten");
+            phone.Send("tap btnPlusIntervallSteps");
+            phone.Expect("lblIntervallMinutes: 20:00 Minuten");
+            phone.Send("tap Timer starten");
+            phone.Expect("lblMinutes: 59:58");
         }
     }
 }

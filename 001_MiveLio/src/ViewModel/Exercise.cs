@@ -38,6 +38,7 @@ namespace MiveLio.ViewModel
                     {
                         _selectedItem = value;
                         SelectedIndex = _steps.IndexOf(value);
+                        OnPropertyChanged("SelectedItem");
                     }
             }
         }

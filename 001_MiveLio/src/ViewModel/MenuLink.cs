@@ -60,6 +60,8 @@ namespace MiveLio.ViewModel
                 // Raises change events for names that are not properties of this class, so
                 // bindings to those names get notified but read nothing here.
                 OnPropertyChanged("HeartEnable");
+                OnPropertyChanged("Heart");
+                OnPropertyChanged("HeartColor");
             }
         }
 
@@ -76,6 +78,7 @@ namespace MiveLio.ViewModel
                 this._bShowHeart = value;
                 OnPropertyChanged("bShowHeart");
                 OnPropertyChanged("HeartVisible");
+                OnPropertyChanged("Heart");
             }
         }
 

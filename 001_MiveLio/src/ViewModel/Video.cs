@@ -124,7 +124,7 @@ namespace MiveLio.ViewModel
                 {
                     // Quotes are stripped so the search below works on unquoted key and value
                     // pairs.
-                    string rawVimeoInfoHtml = httpClient.GetStringAsync(videoUrl).Result.Replace("\"", "");
+                    string rawVimeoInfoHtml = (await httpClient.GetStringAsync(videoUrl)).Replace("\"", "");
 
                     int startindex = rawVimeoInfoHtml.IndexOf("mime:video/mp4,fps");
                     // 26 is a fixed offset past the found marker to where the URL starts.
