@@ -22,10 +22,12 @@ namespace MiveLio
             {
                 fileAccess.CreateDirectory(folder);
 
-                ZipArchive archive = new ZipArchive(fileAccess.GetFileStream(file));
-                foreach (ZipArchiveEntry entry in archive.Entries)
+                using (ZipArchive archive = new ZipArchive(fileAccess.GetFileStream(file)))
                 {
-                    fileAccess.WriteStream(entry.Open(), GetEntryPath(folder, entry.FullName));
+                    foreach (ZipArchiveEntry entry in archive.Entries)
+                    {
+                        fileAccess.WriteStream(entry.Open(), GetEntryPath(folder, entry.FullName));
+                    }
                 }
             }
             catch (Exception ex)

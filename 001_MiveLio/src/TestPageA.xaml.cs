@@ -14,7 +14,7 @@ namespace MiveLio
             }
             catch (System.Exception ex)
             {
-
+                ExceptionHandler.Handle(ex);
             }
             
 		}
