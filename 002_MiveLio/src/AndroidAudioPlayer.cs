@@ -11,6 +11,10 @@ namespace MiveLio
         private const int bufferSize = 32768;
 
         private MediaPlayer mediaPlayer;
+        /// <summary>
+        /// The one Prepared handler of the last Open or Check; each call replaces it.
+        /// </summary>
+        private EventHandler prepared;
         public event EventHandler OpenCompleted;
         public event EventHandler PlayCompleted;
 
@@ -39,6 +43,7 @@ namespace MiveLio
                 AssetFileDescriptor afd = assets.OpenFd(name);
                 mediaPlayer.Reset();
                 mediaPlayer.SetDataSource(afd.FileDescriptor, afd.StartOffset, afd.Length);
+                afd.Close();
                 mediaPlayer.Prepare();
                 mediaPlayer.Start();
 
@@ -83,15 +88,16 @@ namespace MiveLio
             {
                 IsOpened = false;
                 mediaPlayer.Stop();
-                // A new handler is added on every call and never removed, so earlier handlers also
-                // run on later Prepared events.
-                mediaPlayer.Prepared += (s, e) =>
+                // The handler of an earlier call is removed, so only this call's autoplay counts.
+                mediaPlayer.Prepared -= prepared;
+                prepared = (s, e) =>
                 {
                     if (autoplay) { mediaPlayer.Start(); }
 
                     IsOpened = true;
                     OpenCompleted?.Invoke(this, new EventArgs());
                 };
+                mediaPlayer.Prepared += prepared;
                 // Reset is required before SetDataSource, which only works in the idle state.
                 mediaPlayer.Reset();
                 mediaPlayer.SetDataSource(name);
@@ -113,10 +119,12 @@ namespace MiveLio
             try
             {
                 mediaPlayer.Stop();
-                mediaPlayer.Prepared += (s, e) =>
+                mediaPlayer.Prepared -= prepared;
+                prepared = (s, e) =>
                 {
                     OpenCompleted?.Invoke(this, new EventArgs());
                 };
+                mediaPlayer.Prepared += prepared;
                 mediaPlayer.Reset();
                 mediaPlayer.SetDataSource(name);
                 

@@ -60,9 +60,9 @@ namespace MiveLio
             byte[] buffer = new byte[bufferSize];
 
             using(Stream webstream = ws.GetResponseStream()) {
-                // OpenWrite does not truncate, so a shorter download over an existing longer file
-                // leaves old bytes at the end.
-                using (Stream fileStream = File.OpenWrite (filePath)) {
+                // Create truncates, so a shorter download over an existing longer file keeps no old
+                // bytes at the end.
+                using (Stream fileStream = File.Create (filePath)) {
                     do {
                         read = webstream.Read (buffer, 0, buffer.Length);
                         if (read > 0) {
@@ -203,7 +203,7 @@ namespace MiveLio
         {
             string filePath = getFilePathByName(fileName);
             int read;
-            using (Stream outputStream = File.OpenWrite (filePath))
+            using (Stream outputStream = File.Create (filePath))
             {
                 byte[] buffer = new byte[bufferSize];
                 do {

@@ -223,6 +223,11 @@ namespace Android.Content.Res
         public Java.IO.FileDescriptor FileDescriptor { get; }
         public long StartOffset { get; }
         public long Length { get; }
+
+        /// <summary>Nothing is held open by this stand-in's descriptor.</summary>
+        public void Close()
+        {
+        }
     }
 
     public class Resources

@@ -70,7 +70,12 @@ namespace MiveLio.Tests
         [Fact]
         public void An_exercise_not_yet_downloaded_is_loaded_on_confirmation_and_its_steps_lead_to_the_player()
         {
-            using var phone = Phone.Start(withServer: true, p => SeedAccount(p, ServerFixture.PremiumUserId));
+            using var phone = Phone.Start(withServer: true, p =>
+            {
+                SeedAccount(p, ServerFixture.PremiumUserId);
+                // What a download cut off earlier left behind, longer than the archive.
+                File.WriteAllBytes(Path.Combine(p.Data, "65cfef3a-dc63-43b5-b210-2851d1492e08.tmp"), new byte[200000]);
+            });
             AwaitPremium(phone);
             Menu(phone);
             phone.Send("tap Abendruhe");

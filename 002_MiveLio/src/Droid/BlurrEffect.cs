@@ -27,15 +27,17 @@ namespace MiveLio.Droid
         {
             try
             {
-                // Runs on every IsLoading change in either direction, so the image is blurred
-                // again each time it toggles.
+                // The image shown is blurred when loading starts; when it ends, the loaded image
+                // is shown as it is.
                 if (args.PropertyName == "IsLoading")
                 {
                     if (this.Control is ImageView)
                     {
                         var imageView = this.Control as ImageView;
 
-                        if (imageView.Drawable is BitmapDrawable)
+                        if (Element is Xamarin.Forms.Image image && !image.IsLoading)
+                            imageView.Alpha = 1f;
+                        else if (imageView.Drawable is BitmapDrawable)
                         {
                             var drawable = (BitmapDrawable)imageView.Drawable;
 
