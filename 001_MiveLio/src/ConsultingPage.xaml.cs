@@ -109,7 +109,18 @@ namespace MiveLio
 					_consulting.Id = mySettings.strConsID;
 					_consulting.Text = mySettings.nConsSlotnummer.ToString();
 					_consulting.Infotrans = "Storno";
-					var resp = await _consulting.UpdateConsultingWithOperationResponseAsync( _consulting);
+					HttpOperationResponse resp;
+					try
+					{
+						resp = await _consulting.UpdateConsultingWithOperationResponseAsync( _consulting);
+					}
+					catch (Exception ex)
+					{
+						// No answer at all, e.g. without a connection: told like a refusal.
+						this.btnConsCancel.IsEnabled = true;
+						ExceptionHandler.Handle(ex, "Achtung! Dein Termin konnte nicht storniert werden! Bitte prüfe deine Internetverbindung und versuche es dann noch mal oder melde dich beim Support.");
+						return;
+					}
 
 					// Only HTTP 204 No Content counts as success. Any other status leaves the
 					// local booking untouched and shows the status to the user.

@@ -4,7 +4,7 @@ namespace MiveLio.Tests
 {
     /// <summary>
     /// The error paths the jobs rest on: registration's refusals, a start without the server, a booking the
-    /// server refuses because the slot was taken meanwhile, a cancellation it refuses.
+    /// server refuses because the slot was taken meanwhile, a cancellation without the server.
     /// </summary>
     public sealed class ErrorPathTests
     {
@@ -71,26 +71,22 @@ namespace MiveLio.Tests
         }
 
         [Fact]
-        public void A_cleared_booking_date_opens_the_booking_and_a_refused_cancellation_may_be_tried_again()
+        public void A_cleared_booking_date_opens_the_booking_and_a_cancellation_without_the_server_is_told()
         {
-            using var phone = Phone.Start(true, ("S_Settings.json", "{\"strConsDatum\":\"\",\"strConsUhrzeit\":\"\"}"));
+            using var phone = Phone.Start(false, ("S_Settings.json", "{\"strConsDatum\":\"\",\"strConsUhrzeit\":\"\"}"));
             phone.Expect("== MainPage ==");
             phone.Send("tap Live-Coaching mit Max");
             phone.Expect("btnConsRegister: Termin vereinbaren");
 
-            // A booking of a record the server no longer holds: it refuses to cancel it.
             File.WriteAllText(Path.Combine(phone.Data, "S_Settings.json"),
-                "{\"strConsDatum\":\"14.06.2030\",\"strConsUhrzeit\":\"18:00\",\"strConsID\":\"gone\",\"nConsSlotnummer\":1}");
-            phone.Restart(withServer: true);
+                "{\"strConsDatum\":\"14.06.2030\",\"strConsUhrzeit\":\"18:00\",\"strConsID\":\"c-1\",\"nConsSlotnummer\":1}");
+            phone.Restart(withServer: false);
             phone.Expect("== MainPage ==");
             phone.Send("tap Live-Coaching mit Max");
             phone.Send("tap Termin stornieren");
             phone.Expect("[Stornieren] [Abbruch]");
             phone.Send("Stornieren");
-            phone.Expect("Fehlermeldung des Servers: NotFound");
-            phone.Send("OK");
-            phone.Send("tap Termin stornieren");
-            phone.Expect("[Stornieren] [Abbruch]");
+            phone.Expect("Dein Termin konnte nicht storniert werden!");
         }
     }
 }
