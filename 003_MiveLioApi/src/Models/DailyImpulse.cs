@@ -61,7 +61,7 @@ namespace MiveLio.Api.Models
         {
             // A null or JSON-null token leaves the instance unchanged, so every property keeps its
             // earlier value or null.
-            if (((JToken)inputObject) != null && ((JToken)inputObject).Type != JTokenType.Null)
+            if (inputObject != null && inputObject.Type != JTokenType.Null)
             {
                 JToken idValue = inputObject["Id"];
                 // Each field is set only when present and non-null; missing keys never clear a

@@ -93,7 +93,7 @@ namespace MiveLio.Api.Models
                     {
                         ExerciseStep exerciseStepInstance = new ExerciseStep();
                         exerciseStepInstance.DeserializeJson(stepsValue);
-                        ((System.Collections.Generic.ICollection<ExerciseStep>)Steps).Add(exerciseStepInstance);
+                        Steps.Add(exerciseStepInstance);
                     }
                 }
                 JToken titleValue = inputObject["Title"];

@@ -114,7 +114,7 @@ namespace MiveLio.Api.Models
                     // InvalidCastException.
                     foreach (JToken imageFilesValue in ((JArray)imageFilesArray))
                     {
-                        ((System.Collections.Generic.ICollection<string>)ImageFiles).Add(((string)imageFilesValue));
+                        ImageFiles.Add(((string)imageFilesValue));
                     }
                 }
                 JToken subTitleValue = inputObject["SubTitle"];

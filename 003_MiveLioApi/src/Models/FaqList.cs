@@ -69,7 +69,7 @@ namespace MiveLio.Api.Models
                     {
                         FaqItem faqItemInstance = new FaqItem();
                         faqItemInstance.DeserializeJson(itemsValue);
-                        ((System.Collections.Generic.ICollection<FaqItem>)Items).Add(faqItemInstance);
+                        Items.Add(faqItemInstance);
                     }
                 }
                 JToken publishedValue = inputObject["Published"];
