@@ -38,8 +38,6 @@ namespace MiveLio
             try
             {
                 AssetManager assets = Android.App.Application.Context.Assets;
-                AndroidFileAccess fileAccess = new AndroidFileAccess();
-                string filePath = name;
                 AssetFileDescriptor afd = assets.OpenFd(name);
                 mediaPlayer.Reset();
                 mediaPlayer.SetDataSource(afd.FileDescriptor, afd.StartOffset, afd.Length);
@@ -74,11 +72,9 @@ namespace MiveLio
                 }
                 while (bytesRead != 3 && stream.Position < stream.Length);
             }
-            {
-                string header = System.Text.Encoding.UTF8.GetString(buffer);
+            string header = System.Text.Encoding.UTF8.GetString(buffer);
 
-                return header.Equals("ID3");
-            }
+            return header.Equals("ID3");
         }
 
 

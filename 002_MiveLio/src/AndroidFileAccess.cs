@@ -116,7 +116,7 @@ namespace MiveLio
         public void CopyContent(string relativeSource, string targetFile)
         {
             string filePath = getFilePathByName (targetFile);
-            AssetManager assets = MiveLio.Droid.MainActivity.ma.ApplicationContext.Assets;
+            AssetManager assets = MiveLio.Droid.MainActivity.Instance.ApplicationContext.Assets;
             Stream inputStream = assets.Open (relativeSource);
             FileStream outputStream = File.Create (filePath);
             streamCopy(inputStream, outputStream);

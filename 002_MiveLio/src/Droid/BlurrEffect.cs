@@ -45,9 +45,9 @@ namespace MiveLio.Droid
                             {
                                 Bitmap bp = GetBlurredBitmap(drawable.Bitmap, 30);
 
-                        imageView.SetImageBitmap(bp);
-                        // 0.42 opacity fades the blurred image behind the loading state.
-                        imageView.Alpha = 0.42f;
+                                imageView.SetImageBitmap(bp);
+                                // 0.42 opacity fades the blurred image behind the loading state.
+                                imageView.Alpha = 0.42f;
                             }
                         }
                     }
@@ -110,7 +110,7 @@ namespace MiveLio.Droid
 
                 // Process the pixels vertically.
                 int yi = 0;
-                int wTwo=0;
+                int pixelIndex=0;
                 for (yy = 0; yy < h; yy++)
                 {
                     rsum = 0;
@@ -120,7 +120,7 @@ namespace MiveLio.Droid
                     {
                         // Window indexes are clamped to the row, so edge pixels are repeated past
                         // the border.
-                        p = srcPixels[wTwo + System.Math.Min(wm, System.Math.Max(i, 0))];
+                        p = srcPixels[pixelIndex + System.Math.Min(wm, System.Math.Max(i, 0))];
                         rsum += (p & 0xff0000) >> 16;
                         gsum += (p & 0x00ff00) >> 8;
                         bsum += p & 0x0000ff;
@@ -128,9 +128,9 @@ namespace MiveLio.Droid
 
                     for (x = 0; x < w; x++)
                     {
-                        r[wTwo] = divideLookupTable[rsum];
-                        g[wTwo] = divideLookupTable[gsum];
-                        b[wTwo] = divideLookupTable[bsum];
+                        r[pixelIndex] = divideLookupTable[rsum];
+                        g[pixelIndex] = divideLookupTable[gsum];
+                        b[pixelIndex] = divideLookupTable[bsum];
 
                         if (yy == 0)
                         {
@@ -148,7 +148,7 @@ namespace MiveLio.Droid
                         rsum += ((p1 & 0xff0000) - (p2 & 0xff0000)) >> 16;
                         gsum += ((p1 & 0x00ff00) - (p2 & 0x00ff00)) >> 8;
                         bsum += (p1 & 0x0000ff) - (p2 & 0x0000ff);
-                        wTwo++;
+                        pixelIndex++;
                     }
 
                     yi += w;
@@ -157,26 +157,25 @@ namespace MiveLio.Droid
                 // Process the pixels horizontally.
                 for (x = 0; x < w; x++)
                 {
-                    int hOffsetRadius = 0;
-                    bsum = hOffsetRadius;
-                    gsum = hOffsetRadius;
-                    rsum = hOffsetRadius;
+                    bsum = 0;
+                    gsum = 0;
+                    rsum = 0;
                     // Starts radius rows above the top; Max(0, yp) clamps those to row 0.
                     int yp = -radius * w;
                     for (i = -radius; i <= radius; i++)
                     {
-                        wTwo = System.Math.Max(0, yp) + x;
-                        rsum += r[wTwo];
-                        gsum += g[wTwo];
-                        bsum += b[wTwo];
+                        pixelIndex = System.Math.Max(0, yp) + x;
+                        rsum += r[pixelIndex];
+                        gsum += g[pixelIndex];
+                        bsum += b[pixelIndex];
                         yp += w;
                     }
-                    wTwo = x;
+                    pixelIndex = x;
 
                     for (yy = 0; yy < h; yy++)
                     {
                         // Alpha is forced to 0xFF, so any transparency in the source is lost.
-                        srcPixels[wTwo] = (unchecked((int)0xff000000) | (divideLookupTable[rsum] << 16) | (divideLookupTable[gsum] << 8) | divideLookupTable[bsum]);
+                        srcPixels[pixelIndex] = (unchecked((int)0xff000000) | (divideLookupTable[rsum] << 16) | (divideLookupTable[gsum] << 8) | divideLookupTable[bsum]);
                         if (x == 0)
                         {
                             vmin[yy] = System.Math.Min(yy + radius + 1, hm) * w;
@@ -190,12 +189,11 @@ namespace MiveLio.Droid
                         gsum += g[a1] - g[a2];
                         bsum += b[a1] - b[a2];
 
-                        wTwo += w;
+                        pixelIndex += w;
                     }
                 }
                 // Rgb565 keeps no alpha and fewer bits per channel than the source.
-                var bmp = Bitmap.Config.Rgb565;
-                return Bitmap.CreateBitmap(srcPixels, w, h,bmp);
+                return Bitmap.CreateBitmap(srcPixels, w, h, Bitmap.Config.Rgb565);
             }
             catch(Exception)
             {

@@ -13,13 +13,13 @@ namespace MiveLio.Droid
         /// Static handle used by AndroidFileAccess.CopyContent to reach the assets; it stays set
         /// after this activity finishes.
         /// </summary>
-        internal static MainActivity ma;
+        internal static MainActivity Instance;
 
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
 
-            ma = this;
+            Instance = this;
             // This splash activity only launches ContentActivity; NoHistory keeps it off the back
             // stack.
             StartActivity(typeof(ContentActivity));
