@@ -52,7 +52,7 @@ namespace MiveLio.Tests
         [Fact]
         public void Author_imprint_with_the_manifests_version_privacy_and_about_with_newsletter_and_blog()
         {
-            var manifest = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "../../../../../002_MiveLio/Properties/AndroidManifest.xml"));
+            var manifest = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "../../../../../MiveLio.Droid/Properties/AndroidManifest.xml"));
             var version = Regex.Match(manifest, "android:versionName=\"([^\"]+)\"").Groups[1].Value;
             using var phone = Phone.Start(false);
             Open(phone, "Max M. Muster");
