@@ -45,10 +45,9 @@ namespace MiveLio
 
 						imageBytes = await httpResponse.Content.ReadAsByteArrayAsync();
 
-						var ims = imageBytes;
 						// A new MemoryStream is built per call because the image source may read the
 						// stream more than once.
-						imgVorschau.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(ims));
+						imgVorschau.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(imageBytes));
 					}
 				}
 				catch (Exception ex)

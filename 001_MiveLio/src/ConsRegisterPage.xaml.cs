@@ -165,8 +165,6 @@ namespace MiveLio
 			// The chosen slot number is sent in Text, as in the cancellation request.
 			consulting.Text = nSel.ToString();
 
-			// ReSharper disable once UnusedVariable
-			ApiClient apiClient = new ApiClient();
 			var resp = await consulting.UpdateConsultingWithOperationResponseAsync(consulting);
 
 			// Only HTTP 204 counts as success. Only then are the booking details written to the

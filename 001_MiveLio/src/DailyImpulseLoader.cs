@@ -167,12 +167,12 @@ namespace MiveLio
 
                 // Keys are copied to an array because the dictionary is changed inside the loop.
                 // An Id the server no longer returns is dropped from both views.
-                foreach (var exerciseId in _currentServerDailyImpulses.Keys.ToArray())
+                foreach (var dailyImpulseId in _currentServerDailyImpulses.Keys.ToArray())
                 {
-                    if (!idList.Contains(exerciseId))
+                    if (!idList.Contains(dailyImpulseId))
                     {
-                        _currentServerDailyImpulses.Remove(exerciseId);
-                        _currentVMDailyImpulses.Remove(exerciseId);
+                        _currentServerDailyImpulses.Remove(dailyImpulseId);
+                        _currentVMDailyImpulses.Remove(dailyImpulseId);
                     }
                 }
 
@@ -205,10 +205,10 @@ namespace MiveLio
             {
                 var serializer = new ObjectSerializer(App.Instance.Plattform.FileAccess);
                 var dailyImpulseList = serializer.Deserialize<List<Api.Models.DailyImpulse>>("DailyImpulseList.json");
-                foreach (var additionalInfo in dailyImpulseList)
+                foreach (var dailyImpulse in dailyImpulseList)
                 {
-                    _currentVMDailyImpulses.Add(additionalInfo.Id, new ViewModel.DailyImpulse(additionalInfo));
-                    _currentServerDailyImpulses.Add(additionalInfo.Id, additionalInfo);
+                    _currentVMDailyImpulses.Add(dailyImpulse.Id, new ViewModel.DailyImpulse(dailyImpulse));
+                    _currentServerDailyImpulses.Add(dailyImpulse.Id, dailyImpulse);
                 }
 
                 return _currentVMDailyImpulses.Values.ToList();

@@ -35,7 +35,7 @@ namespace MiveLio
 
         void WriteStream(Stream stream, string fileName);
 
-        string GetFileName(string v);
+        string GetFileName(string fileName);
 
         void Delete(string fileName, bool isFolder);
 

@@ -14,11 +14,8 @@ namespace MiveLio
 
             IReleaseNumber rn = App.Instance.Plattform.ReleaseNumber;
 
-            string sXamVersion = "";
-
-            // The version text is put in brackets after the title; the suffix added to it is
-            // empty.
-            nameImpressum.Text = "Impressum (" + rn.GetVersionNumber() + sXamVersion + ")";
+            // The version text is put in brackets after the title.
+            nameImpressum.Text = "Impressum (" + rn.GetVersionNumber() + ")";
             lblCopyright.Text = "Copyright " + DateTime.Now.Year.ToString() + ",";
         }
     }

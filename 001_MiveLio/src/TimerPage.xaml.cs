@@ -176,7 +176,6 @@ namespace MiveLio
                 btnStartStop.Style = (Style)Application.Current.Resources["SolidBlackButtonStyle"];
 
                 btnPlusMinutes.IsVisible = true;
-                btnPlusMinutes.IsVisible = true;
                 btnMinusMinutes.IsVisible = true;
 
                 btnPlusIntervallSteps.IsVisible = true;

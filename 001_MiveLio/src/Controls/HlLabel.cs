@@ -12,16 +12,16 @@ namespace MiveLio.Controls
         /// <summary>
         /// Defaults to Regular, so a label with no FontWeight set keeps the regular weight.
         /// </summary>
-        private FireWeight _fontWeight = FireWeight.Regular;
+        private FontWeight _fontWeight = FontWeight.Regular;
 
-        public FireWeight FontWeight 
+        public FontWeight FontWeight 
         {
             get { return _fontWeight; }
             set { _fontWeight = value;}
         }
     }
 
-    public enum FireWeight
+    public enum FontWeight
     {
         Regular=1,
         Medium=2

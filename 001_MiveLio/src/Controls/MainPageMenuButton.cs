@@ -35,13 +35,13 @@ namespace MiveLio.Controls
 		}	
 		public void SetNavigationTarget(string target)
 		{
-			 if(UseDefaultNavigation)
+			if(UseDefaultNavigation)
 			{
-				         this.Command = new Command(o => {
-        	            					// Restriction is read when the button is clicked, not
-        	            					// when the command is built.
-        	            					NavigationService.NavigateTo(new NavigationData(target,this.Restriction));
-        		            					});
+				this.Command = new Command(o => {
+					// Restriction is read when the button is clicked, not
+					// when the command is built.
+					NavigationService.NavigateTo(new NavigationData(target,this.Restriction));
+				});
 			}
 		}
 	}

@@ -9,7 +9,7 @@ namespace MiveLio.UiLogic
 {
     public class ExerciseHandler
     {
-        MainPage mpThis;
+        MainPage mainPage;
         public ExerciseLoader exerciseListLoader;
         private List<Exercise> exerciseList;
         private readonly ObjectSerializer serializer;
@@ -76,9 +76,9 @@ namespace MiveLio.UiLogic
         /// The exercise is queued before awaiting, so the completion check sees it as outstanding.
         /// A null url is still passed on, and the download then fails inside the loader.
         /// </summary>
-        internal async Task DownloadExcercise(Exercise exercise, MainPage mp)
+        internal async Task DownloadExcercise(Exercise exercise, MainPage mainPage)
         {
-            mpThis = mp;
+            this.mainPage = mainPage;
             downloadedExerciseList.Add(exercise);
             var url = await exerciseListLoader.GetDownloadURLForExercise(exercise);
 
@@ -113,7 +113,7 @@ namespace MiveLio.UiLogic
         void save()
         {
             _menuData.resetLinkListIsDownloadingFlags();
-            MessagingCenter.Send(mpThis, "SleepStoryDownloaded", "Schlaf gut");
+            MessagingCenter.Send(mainPage, "SleepStoryDownloaded", "Schlaf gut");
         }
     }
 }

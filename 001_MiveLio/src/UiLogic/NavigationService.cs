@@ -277,8 +277,7 @@ namespace MiveLio.UiLogic
                     // here.
                     if (exercise.Steps.Count() > 1)
                         color = (Color)Xamarin.Forms.Application.Current.Resources["HLGreen"];
-                    else
-            if (!exercise.Steps[0].HasImages)
+                    else if (!exercise.Steps[0].HasImages)
                         color = (Color)Xamarin.Forms.Application.Current.Resources["HLGreen"];
                     else
                         color = (Color)Xamarin.Forms.Application.Current.Resources["HLDarkGrey"];
@@ -366,8 +365,7 @@ namespace MiveLio.UiLogic
                 NavigationItem item = pages[name];
                 try
                 {
-                    object[] parameters = null;
-                    page = (Page)Activator.CreateInstance(item.PageType, parameters);
+                    page = (Page)Activator.CreateInstance(item.PageType);
                 }
                 catch (Exception x)
                 {

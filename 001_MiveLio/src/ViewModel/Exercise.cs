@@ -105,13 +105,13 @@ namespace MiveLio.ViewModel
                 // The platform path of a four-character dummy name, minus those four characters,
                 // gives the file path prefix. Cutting that many characters from each AudioFile
                 // leaves the path relative to it.
-                string tmp = fa.GetFileName("Test");
-                tmp = tmp.Substring(0, tmp.Length - 4);
+                string pathPrefix = fa.GetFileName("Test");
+                pathPrefix = pathPrefix.Substring(0, pathPrefix.Length - 4);
                 if (result)
                 {
                     foreach (var s in Steps)
                     {
-                        string fileName = s.AudioFile.Substring(tmp.Length);
+                        string fileName = s.AudioFile.Substring(pathPrefix.Length);
                         result = result && fa.FileExists(fileName);
                         if (!result)
                             break;
@@ -130,13 +130,13 @@ namespace MiveLio.ViewModel
             bool result;
             IFileAccess fa = App.Instance.Plattform.FileAccess;
             result = fa.DirectoryExists(Id);
-            string tmp = fa.GetFileName("Test");
-            tmp = tmp.Substring(0, tmp.Length - 4);
+            string pathPrefix = fa.GetFileName("Test");
+            pathPrefix = pathPrefix.Substring(0, pathPrefix.Length - 4);
             if (result)
             {
                 foreach (var s in Steps)
                 {
-                    string path = fa.CreateDocumentPath(s.AudioFile.Substring(tmp.Length));
+                    string path = fa.CreateDocumentPath(s.AudioFile.Substring(pathPrefix.Length));
                     if (!App.Instance.Plattform.AudioPlayer.Check(path))
                     {
                         fa.Delete(path, false);

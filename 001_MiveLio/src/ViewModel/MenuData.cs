@@ -106,7 +106,6 @@ namespace MiveLio.ViewModel
 
 				    if (neuestesItem != null)
 				    {
-				        neuestesItem = newItems.FirstOrDefault();
 				        InsertExerciseOrVideo(neuestesItem, ++startIndex, "Neu.png"); // neue Übung bekommt ein neues.png.
 				    }
 				    foreach (var other in newItems)
