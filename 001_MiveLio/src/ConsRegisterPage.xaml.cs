@@ -188,8 +188,8 @@ namespace MiveLio
 				this.lblSearchingDates.TextColor = Color.Green;
 				this.lblSearchingDates.Text = "Danke. Dein Termin ist registriert! Du bekommst nun eine Bestätigungsmail.";
 				await this.DisplayAlert("Live-Coaching mit Jan", "Danke. Dein Termin ist registriert! Du bekommst nun eine Bestätigungsmail.", "OK");
-				App.Instance.Plattform.NotifierTagesImpuls.RegisterTagesImpulsNotification("sellarex", "Mein Tagesimpuls");
-				NavigationService.NavigateTo(new NavigationData("", AccountStatus.Anonym, null));
+				App.Instance.Plattform.NotifierTagesImpuls.RegisterTagesImpulsNotification(Text.SellaRex, Text.ImpulsBody);
+				NavigationService.NavigateTo(new NavigationData(NavigationService.PaMain, AccountStatus.Anonym, null));
 			}
 			else
 			{

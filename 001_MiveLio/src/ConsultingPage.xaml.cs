@@ -87,7 +87,7 @@ namespace MiveLio
 				{
 					// Navigation only happens when LoadConsulting found at least one slot and
 					// stored the slots in the settings.
-					NavigationService.NavigateTo(new NavigationData("Anmelden zum Live-Coaching", AccountStatus.Anonym, null));
+					NavigationService.NavigateTo(new NavigationData(NavigationService.PaConsRegister, AccountStatus.Anonym, null));
 				}
 			};
 
@@ -141,8 +141,8 @@ namespace MiveLio
 						this.lblWaiting.Text = "Dein Termin wurde storniert!";
 						this.lblWaiting.TextColor = Color.Green;
 						await this.DisplayAlert("Live-Coaching mit Jan", "Dein Termin wurde storniert! Du bekommst nun eine Bestätigungsmail.", "OK");
-						App.Instance.Plattform.NotifierTagesImpuls.RegisterTagesImpulsNotification("sellarex", "Mein Tagesimpuls");
-						NavigationService.NavigateTo(new NavigationData("", AccountStatus.Anonym, null));
+						App.Instance.Plattform.NotifierTagesImpuls.RegisterTagesImpulsNotification(Text.SellaRex, Text.ImpulsBody);
+						NavigationService.NavigateTo(new NavigationData(NavigationService.PaMain, AccountStatus.Anonym, null));
 					}
 					else
 					{

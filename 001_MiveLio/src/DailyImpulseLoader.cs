@@ -61,7 +61,7 @@ namespace MiveLio
             }
             catch (Exception e)
             {
-                ExceptionHandler.Handle(e, "Der Download ist gerade nicht erreichbar. Bitte wende dich an den Support (E7004)");
+                ExceptionHandler.Handle(e, Errors.ExerciseURLGenerationFailed);
             }
 
             return null;
@@ -88,7 +88,7 @@ namespace MiveLio
                 }
                 catch (Exception e)
                 {
-                    ExceptionHandler.Handle(e, "Das Herunterladen der Übung ist leider fehlgeschlagen. Bitte versuche es später erneut. (E7005)");
+                    ExceptionHandler.Handle(e, Errors.ExerciseDataDownloadFailed);
                 }
                 finally
                 {
@@ -121,11 +121,11 @@ namespace MiveLio
         {
             try
             {
-                var fileName = "DailyImpulseList.json";
+                var fileName = Files.DailyImpulseList;
                 var fileAccess = App.Instance.Plattform.FileAccess;
                 if (!fileAccess.FileExists(fileName))
                 {
-                    var resourcePath = System.IO.Path.Combine("Delivery", fileName);
+                    var resourcePath = System.IO.Path.Combine(Files.PayloadFolder, fileName);
                     fileAccess.CopyContent(resourcePath, fileName);
                 }
             }
@@ -192,7 +192,7 @@ namespace MiveLio
         private void WriteList()
         {
             var serializer = new ObjectSerializer(App.Instance.Plattform.FileAccess);
-            serializer.Serialize(_currentServerDailyImpulses.Values.ToList(), name: "DailyImpulseList.json");
+            serializer.Serialize(_currentServerDailyImpulses.Values.ToList(), name: Files.DailyImpulseList);
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace MiveLio
             try
             {
                 var serializer = new ObjectSerializer(App.Instance.Plattform.FileAccess);
-                var dailyImpulseList = serializer.Deserialize<List<Api.Models.DailyImpulse>>("DailyImpulseList.json");
+                var dailyImpulseList = serializer.Deserialize<List<Api.Models.DailyImpulse>>(Files.DailyImpulseList);
                 foreach (var dailyImpulse in dailyImpulseList)
                 {
                     _currentVMDailyImpulses.Add(dailyImpulse.Id, new ViewModel.DailyImpulse(dailyImpulse));

@@ -63,7 +63,7 @@ namespace MiveLio
                     // DownloadAndUnzipExercise run on pool threads.
                     Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                     {
-                        Xamarin.Forms.Application.Current.MainPage.DisplayAlert(title, text, "Ok");
+                        Xamarin.Forms.Application.Current.MainPage.DisplayAlert(title, text, Text.Ok);
                     });
                 }
                 else

@@ -146,7 +146,7 @@ namespace MiveLio
         {
             try
             {
-                var filename = "ExerciseList.json";
+                var filename = Files.ExerciseList;
                 IFileAccess fileAccess = App.Instance.Plattform.FileAccess;
                 var source = System.IO.Path.Combine(Files.PayloadFolder, filename);
                 // Only a first start copies the bundled list; later starts keep the saved one.
@@ -224,7 +224,7 @@ namespace MiveLio
             // Only server models are saved. View-model state such as UpdateAvailable is rebuilt
             // from them on the next start.
             ObjectSerializer serializer = new ObjectSerializer(App.Instance.Plattform.FileAccess);
-            serializer.Serialize(_currentServerExercises.Values.ToList(), "ExerciseList.json");
+            serializer.Serialize(_currentServerExercises.Values.ToList(), Files.ExerciseList);
         }
 
         private List<ViewModel.Exercise> ReadList()
@@ -233,7 +233,7 @@ namespace MiveLio
             {
                 ObjectSerializer serializer = new ObjectSerializer(App.Instance.Plattform.FileAccess);
                 // A missing or unreadable file lands in the catch and yields an empty list.
-                var list = serializer.Deserialize<List<Api.Models.Exercise>>("ExerciseList.json");
+                var list = serializer.Deserialize<List<Api.Models.Exercise>>(Files.ExerciseList);
                 foreach (var item in list)
                 {
                     _currentVMExercises.Add(item.Id, new ViewModel.Exercise(item));

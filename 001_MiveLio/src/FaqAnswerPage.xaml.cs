@@ -13,7 +13,7 @@ namespace MiveLio
 			InitializeComponent();
             
 			// The key must match the caller's. A non-null value other than FaqItem throws.
-			item =(FaqItem)NavigationService.GetParameter("FAQ - Antwort");
+			item =(FaqItem)NavigationService.GetParameter(NavigationService.PaFaqAnswers);
 
             BindingContext = item;
 		}

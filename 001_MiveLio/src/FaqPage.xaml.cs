@@ -29,8 +29,8 @@ namespace MiveLio
 
                 // The parameters are set before GetPage so the answer page can read the tapped
                 // question when it is built.
-                NavigationService.SetParameters("FAQ - Antwort", e.SelectedItem);
-                App.MDPage.Detail.Navigation.PushAsync(NavigationService.GetPage("FAQ - Antwort"));
+                NavigationService.SetParameters(NavigationService.PaFaqAnswers, e.SelectedItem);
+                App.MDPage.Detail.Navigation.PushAsync(NavigationService.GetPage(NavigationService.PaFaqAnswers));
 
                 // always deselect item, because all items are always relevant
                 ((ListView)sender).SelectedItem = null;

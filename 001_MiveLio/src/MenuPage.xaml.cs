@@ -97,7 +97,7 @@ namespace MiveLio
                         {
                             // An exercise that is neither downloaded nor outdated is never opened
                             // directly. The user must confirm a download first.
-                            if (await DisplayAlert("Übung noch nicht vorhanden.", "Diese Übung wurde noch nicht lokal gespeichert. Soll diese Übung jetzt heruntergeladen werden?", "OK", "Abbrechen"))
+                            if (await DisplayAlert("Übung noch nicht vorhanden.", "Diese Übung wurde noch nicht lokal gespeichert. Soll diese Übung jetzt heruntergeladen werden?", "OK", Text.Cancel))
                             {
                                 menuItem.IsDownloading = true;
                                 await NavigationService.ExerciseHandler.DownloadExcercise(exercise, null);
@@ -115,7 +115,7 @@ namespace MiveLio
                     // "Tagesimpuls" skips the video check.
                     var navi = menuItem.GetNavigationData();
                     var page = navi.Target;
-                    if (page == "Tagesimpuls")
+                    if (page == NavigationService.PaTagesImpuls)
                     {
                         NavigationService.NavigateTo(menuItem.GetNavigationData());
                     }
@@ -129,7 +129,7 @@ namespace MiveLio
                                 // The cancel button ("Nicht mehr warnen") is the one that returns
                                 // false. So false means "stop warning", and navigation still
                                 // happens either way.
-                                var confirmed = await DisplayAlert("Hinweis", "Die Videos werden online gestreamt, was zu Kosten für die Datenübertragung führen kann.", "Ok", "Nicht mehr warnen");
+                                var confirmed = await DisplayAlert(Text.Notice, Text.VideoStreamingNotice, Text.Ok, Text.DontShowAgain);
                                 if (!confirmed)
                                 {
                                     settings.SuppressStreamingWarning = true;

@@ -12,12 +12,12 @@ namespace MiveLio
 		{
 			InitializeComponent();
 
-			Title = "Über sellarex";
+			Title = NavigationService.PaNachAnmeldeInfo;
 
 			// The blog opens through the navigation service as an anonymous account.
 			btnBlog.Clicked += (sender, e) =>
 			{
-				NavigationService.NavigateTo(new NavigationData("Blog", AccountStatus.Anonym, null));
+				NavigationService.NavigateTo(new NavigationData(NavigationService.PaForum, AccountStatus.Anonym, null));
 			};
 
 			btnNewsletter.Clicked += (sender, e) =>

@@ -29,8 +29,8 @@ namespace MiveLio
         {
             // CopyFile skips files that already exist. Deleting first makes the bundled FAQ
             // replace the stored one on every call.
-            App.Instance.Plattform.FileAccess.Delete("FAQ.json", false);
-            CopyFile("FAQ.json", "");
+            App.Instance.Plattform.FileAccess.Delete(Files.FAQs, false);
+            CopyFile(Files.FAQs, "");
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace MiveLio
 
             btnPrivacy.Clicked += (sender, e) => 
             {
-                App.MDPage.Detail.Navigation.PushAsync(NavigationService.GetPage("Datenschutzerklärung"));
+                App.MDPage.Detail.Navigation.PushAsync(NavigationService.GetPage(NavigationService.PaPrivacy));
             };
 
             Register.Clicked += async (sender, e) => 
@@ -51,20 +51,20 @@ namespace MiveLio
                 // stops.
                 if (!PrivacyAccepted)
                 {
-                    await DisplayAlert("Datenschutz", "Bitte akzeptiere die Datenschutzerklärung, damit du sellarex nutzen kannst.", "Ok");
+                    await DisplayAlert("Datenschutz", "Bitte akzeptiere die Datenschutzerklärung, damit du sellarex nutzen kannst.", Text.Ok);
                     SwitchEnabled(true);
                     return;
                 }
 
                 if (string.IsNullOrEmpty(Name))
                 {
-                    await DisplayAlert("Name", "Bitte gibt noch deinen Namen ein.", "Ok");
+                    await DisplayAlert("Name", "Bitte gibt noch deinen Namen ein.", Text.Ok);
                     SwitchEnabled(true);
                     return;
                 }
                 if (string.IsNullOrEmpty(Mail) || !ValidateMail())
                 {
-                    await DisplayAlert("EMail", "Deine EMail Adresse konnte leider nicht erkannt werden.", "Ok");
+                    await DisplayAlert("EMail", "Deine EMail Adresse konnte leider nicht erkannt werden.", Text.Ok);
                     SwitchEnabled(true);
                     return;
                 }
@@ -74,7 +74,7 @@ namespace MiveLio
 
                 App.Instance.AccountInfo.SaveUser(Name, Mail, ReceiveMail);
                 
-                NavigationService.NavigateTo(new NavigationData("Über sellarex", AccountStatus.Anonym, null));
+                NavigationService.NavigateTo(new NavigationData(NavigationService.PaNachAnmeldeInfo, AccountStatus.Anonym, null));
             };
         }
 

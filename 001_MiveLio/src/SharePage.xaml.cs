@@ -100,7 +100,7 @@ namespace MiveLio
 
         private void BtnMailTapped()
         {
-            var subject = "sellarex";
+            var subject = Text.SellaRex;
             // The body uses <br> tags, so ComposeMail is expected to send it as HTML. With plain
             // text, the tags would appear literally.
             var body = @"Ich habe die App „sellarex“ entdeckt, die mir sehr gut gefällt. Bestimmt ist sie auch was für dich.<br>";

@@ -214,7 +214,7 @@ namespace MiveLio
             }
             catch (System.Exception ex)
             {
-                ExceptionHandler.Handle(ex,"Der Audio Track kann nicht geladen werden, bitte noch mal probieren. (E7000)");
+                ExceptionHandler.Handle(ex, Errors.AudioTrackGeneral);
             }
         }
 

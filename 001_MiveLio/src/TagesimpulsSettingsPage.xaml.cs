@@ -134,7 +134,7 @@ namespace MiveLio
             this.loadImpulssettings();
             // This re-registers the daily notification on every save, including each switch toggle
             // and each time the page is left.
-            App.Instance.Plattform.NotifierTagesImpuls.RegisterTagesImpulsNotification("sellarex", "Mein Tagesimpuls");
+            App.Instance.Plattform.NotifierTagesImpuls.RegisterTagesImpulsNotification(Text.SellaRex, Text.ImpulsBody);
         }
     }
 }

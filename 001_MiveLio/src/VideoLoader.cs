@@ -74,7 +74,7 @@ namespace MiveLio
 			}
 			catch (Exception ex)
 			{
-				ExceptionHandler.Handle(ex, "Der Download ist gerade nicht erreichbar. Bitte wende dich an den Support (E7004)");
+				ExceptionHandler.Handle(ex, Errors.ExerciseURLGenerationFailed);
 				return null;
 			}
 		}
@@ -106,7 +106,7 @@ namespace MiveLio
 				 }
 				 catch (Exception ex)
 				 {
-					 ExceptionHandler.Handle(ex, "Das Herunterladen der Übung ist leider fehlgeschlagen. Bitte versuche es später erneut. (E7005)");
+					 ExceptionHandler.Handle(ex, Errors.ExerciseDataDownloadFailed);
 				 }
 				 finally
 				 {
@@ -137,7 +137,7 @@ namespace MiveLio
 		{
 			try
 			{
-				string fn = "VideoList.json";
+				string fn = Files.VideoList;
 
 				var fa = App.Instance.Plattform.FileAccess;
 
@@ -145,7 +145,7 @@ namespace MiveLio
 				// never overwritten.
 				if (!fa.FileExists(fn))
 				{
-					var path = Path.Combine("Delivery", fn);
+					var path = Path.Combine(Files.PayloadFolder, fn);
 
 					fa.CopyContent(path, fn);
 				}
@@ -212,7 +212,7 @@ namespace MiveLio
 		private void WriteList()
 		{
 			var s = new ObjectSerializer(App.Instance.Plattform.FileAccess);
-			s.Serialize(_currentServerVideos.Values.ToList(), "VideoList.json");
+			s.Serialize(_currentServerVideos.Values.ToList(), Files.VideoList);
 		}
 
 		private List<Video> ReadList()
@@ -220,7 +220,7 @@ namespace MiveLio
 			try
 			{
 				var s = new ObjectSerializer(App.Instance.Plattform.FileAccess);
-				var l = s.Deserialize<List<AppModel.Video>>("VideoList.json");
+				var l = s.Deserialize<List<AppModel.Video>>(Files.VideoList);
 
 				foreach (var item in l)
 				{

@@ -44,13 +44,13 @@ namespace MiveLio.Business
 
             // On first run the bundled copy under Delivery is copied in, so Load below always has
             // a file to read.
-            if (!fileAccess.FileExists("Quote.json"))
+            if (!fileAccess.FileExists(Files.Quote))
             {
-                var path = System.IO.Path.Combine("Delivery", "Quote.json");
-                fileAccess.CopyContent(path, "Quote.json");
+                var path = System.IO.Path.Combine(Files.PayloadFolder, Files.Quote);
+                fileAccess.CopyContent(path, Files.Quote);
             }
 
-            _quote = _serializer.Load<Quote>("Quote.json");
+            _quote = _serializer.Load<Quote>(Files.Quote);
             HasUpdates = false;
         }
 
@@ -82,7 +82,7 @@ namespace MiveLio.Business
                         && (latestQuote.Author != _quote.Author || latestQuote.Id != _quote.Id || latestQuote.Text != _quote.Text))
                     {
                         HasUpdates = true;
-                        _serializer.Save<Quote>(latestQuote, "Quote.json");
+                        _serializer.Save<Quote>(latestQuote, Files.Quote);
                         // The timestamp is saved only after the file is written, so a failed save
                         // retries on the next call.
                         settings.LastSucessfullQuoteLoad = DateTime.Now;

@@ -113,7 +113,7 @@ namespace MiveLio.UiLogic
         void save()
         {
             _menuData.resetLinkListIsDownloadingFlags();
-            MessagingCenter.Send(mainPage, "SleepStoryDownloaded", "Schlaf gut");
+            MessagingCenter.Send(mainPage, "SleepStoryDownloaded", NavigationService.PaSleepStories);
         }
     }
 }

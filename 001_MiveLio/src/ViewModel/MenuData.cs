@@ -27,7 +27,7 @@ namespace MiveLio.ViewModel
 	    /// These ids already have fixed menu entries, so they are kept out of the list of new items
 	    /// to avoid duplicates.
 	    /// </summary>
-	    List<string> exblacklist = new List<string>() { "2ec1ddf2-9786-4a13-9463-5c147cd7a73a", "17c7ebf1-4949-4c54-b9fd-9f47879b42f3", "dc3c06a3-0fac-4783-824e-aa9ccaaf3b7e", "cb7535f7-45b5-42cc-a802-6938e9653f13", "21913b77-4d60-4186-97ae-c87c7cf4ad1e", "5d5dd92b-29f4-4724-b605-e12b7de4c0fb" };
+	    List<string> exblacklist = new List<string>() { Constants.ExIdHandPositioning, Constants.ExIdIntroduction, Constants.ExIdPhilosophy, Constants.ExIdFormula, Constants.ExId24Minutes, Constants.ExIdFFlash };
 
 	    public void resetLinkListIsDownloadingFlags()
 		{
@@ -59,12 +59,12 @@ namespace MiveLio.ViewModel
 					{
 						new MenuLink("sellarex bewerten", AccountStatus.Anonym),
 						new MenuLink("Über sellarex", AccountStatus.Anonym),
-					    new MenuLink("Philosophie",AccountStatus.Anonym, "dc3c06a3-0fac-4783-824e-aa9ccaaf3b7e"), // Die Philosophie hinter sellarex (help info item)
-                        new MenuLink("Einführung", AccountStatus.Anonym, "17c7ebf1-4949-4c54-b9fd-9f47879b42f3"), // So sag ich's (help info item)
-					    new MenuLink("Handhaltungen",AccountStatus.Basis, "2ec1ddf2-9786-4a13-9463-5c147cd7a73a"), // So mach ich's (help info item)
-					    new MenuLink("12 Minuten",AccountStatus.Basis, "cb7535f7-45b5-42cc-a802-6938e9653f13"){Icon = "hf.png"},
-					    new MenuLink("24 Minuten",AccountStatus.Basis,"21913b77-4d60-4186-97ae-c87c7cf4ad1e"){Icon = "hf.png"},
-					    new MenuLink("formula flash",AccountStatus.Basis, "5d5dd92b-29f4-4724-b605-e12b7de4c0fb"){Icon = "hf.png"},
+					    new MenuLink("Philosophie",AccountStatus.Anonym, Constants.ExIdPhilosophy), // Die Philosophie hinter sellarex (help info item)
+                        new MenuLink("Einführung", AccountStatus.Anonym, Constants.ExIdIntroduction), // So sag ich's (help info item)
+					    new MenuLink("Handhaltungen",AccountStatus.Basis, Constants.ExIdHandPositioning), // So mach ich's (help info item)
+					    new MenuLink("12 Minuten",AccountStatus.Basis, Constants.ExIdFormula){Icon = IconSource.Logo},
+					    new MenuLink("24 Minuten",AccountStatus.Basis, Constants.ExId24Minutes){Icon = IconSource.Logo},
+					    new MenuLink("formula flash",AccountStatus.Basis, Constants.ExIdFFlash){Icon = IconSource.Logo},
                         new MenuLink("Tagesimpuls", AccountStatus.Basis),
                         new MenuLink("Tagesimpulseinstellungen", AccountStatus.Basis),
 					    new MenuLink("Timer", AccountStatus.Basis),
@@ -73,8 +73,8 @@ namespace MiveLio.ViewModel
 					    // Premium items --- Muss bleiben (saubere Trennung Übersicht etc.)
 					    new MenuLink("FAQ",AccountStatus.Anonym),
 					    new MenuLink("Max M. Muster",AccountStatus.Anonym),
-					    new MenuLink("Teilen",AccountStatus.Anonym){Icon = "share_menu_icon.png"},
-					    new MenuLink("Facebook",AccountStatus.Anonym){Icon = "facebook_menu_icon.png"},
+					    new MenuLink("Teilen",AccountStatus.Anonym){Icon = IconSource.Share},
+					    new MenuLink("Facebook",AccountStatus.Anonym){Icon = IconSource.Facebook},
 					    new MenuLink("Feedback",AccountStatus.Basis),
 					    new MenuLink("Datenschutzerklärung",AccountStatus.Anonym),
 					    new MenuLink("Impressum",AccountStatus.Anonym)
@@ -106,7 +106,7 @@ namespace MiveLio.ViewModel
 
 				    if (neuestesItem != null)
 				    {
-				        InsertExerciseOrVideo(neuestesItem, ++startIndex, "Neu.png"); // neue Übung bekommt ein neues.png.
+				        InsertExerciseOrVideo(neuestesItem, ++startIndex, IconSource.New); // neue Übung bekommt ein neues.png.
 				    }
 				    foreach (var other in newItems)
                     {
@@ -114,7 +114,7 @@ namespace MiveLio.ViewModel
                         // new icon.
                         if (other.Id != neuestesItem.Id)
                         {
-                            InsertExerciseOrVideo(other, ++startIndex, "sound.png");
+                            InsertExerciseOrVideo(other, ++startIndex, IconSource.Audio);
                         }
 			        }
 				    
@@ -123,7 +123,7 @@ namespace MiveLio.ViewModel
 			}
 			catch (Exception ex)
 			{
-				ExceptionHandler.Handle(ex,"Die Liste der Übungen ist defekt. Bitte wende dich an den Support (E7002)");
+				ExceptionHandler.Handle(ex, Errors.ExceriseListBroken);
 			}
 		}
 
@@ -136,7 +136,7 @@ namespace MiveLio.ViewModel
 	        else
 	        {
 	            // Videos get the video icon unless they are the newest item.
-	            InsertVideo((Video) item, index, iconSource=="Neu.png"?iconSource:"video.png");
+	            InsertVideo((Video) item, index, iconSource==IconSource.New?iconSource:IconSource.Video);
 	        }
 	    }
 

@@ -94,16 +94,16 @@ namespace MiveLio.ViewModel
                 {
                     if (this._bEnableHeart)
                     {
-                        return "heart_green.png";
+                        return IconSource.Heart_green;
                     }
                     else
                     {
-                        return "heart_gray.png";
+                        return IconSource.Heart_gray;
                     }
                 }
                 else
                 {
-                    return "heart_transparent.png";
+                    return IconSource.Heart_transparent;
                 }
             }
         }

@@ -42,7 +42,7 @@ namespace MiveLio.ViewModel
 			else
 			{
 				// we have a placeholer
-					_placeholderImage = fileAccess.GetFileName("stepImagePlaceholderM.png");
+				_placeholderImage = fileAccess.GetFileName(Files.PlayerImagePlaceholder);
 			}
 			this.AudioFile = fileAccess.GetFileName(Path.Combine(exerciseId,apiObj.AudioFile));
 			// -1 means no image shown yet.
